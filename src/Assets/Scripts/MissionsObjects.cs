@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class MissionsObjects : MonoBehaviour {
+
+	public GameObject Lesopoval;
+	public GameObject Barrels;
+
+	void Start () {
+	
+	}
+
+	void Update () {
+	
+	}
+}
