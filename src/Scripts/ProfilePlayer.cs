@@ -3,7 +3,6 @@ using System.Text;
 using System.Collections;
 using System.Xml.Serialization;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
 

@@ -129,32 +129,32 @@ public class ls_minimap : MonoBehaviour
 			PlayerDataCarStatic [1] = new int[6];
 		}
 		
-		if (Car.GetComponent<InfoCar> ().barrels_tuns [int.Parse (MainScript.jsonCars ["cars"] [string.Empty + GameObject.Find ("MAIN").GetComponent<MainScript> ().SelectCars [MainScript.curr_car_id - 1]] ["tuning"].ToString ().Replace ("\"", string.Empty))]) {
+		if (Car.GetComponent<InfoCar> ().barrels_tuns [int.Parse (MainScript.jsonCars ["cars"] [string.Empty + GameObject.Find ("MAIN").GetComponent<MainScript> ().SelectCars [car_id]] ["tuning"].ToString ().Replace ("\"", string.Empty))]) {
 			PlayerDataCarStatic [car_id][0] = 1;
 		} else {
 			PlayerDataCarStatic [car_id][0] = 0;
 		}
-		if (Car.GetComponent<InfoCar> ().icebox_tuns [int.Parse (MainScript.jsonCars ["cars"] [string.Empty + GameObject.Find ("MAIN").GetComponent<MainScript> ().SelectCars [MainScript.curr_car_id - 1]] ["tuning"].ToString ().Replace ("\"", string.Empty))]) {
+		if (Car.GetComponent<InfoCar> ().icebox_tuns [int.Parse (MainScript.jsonCars ["cars"] [string.Empty + GameObject.Find ("MAIN").GetComponent<MainScript> ().SelectCars [car_id]] ["tuning"].ToString ().Replace ("\"", string.Empty))]) {
 			PlayerDataCarStatic [car_id][1] = 1;
 		} else {
 			PlayerDataCarStatic [car_id][1] = 0;
 		}
-		if (Car.GetComponent<InfoCar> ().lesopoval_tuns [int.Parse (MainScript.jsonCars ["cars"] [string.Empty + GameObject.Find ("MAIN").GetComponent<MainScript> ().SelectCars [MainScript.curr_car_id - 1]] ["tuning"].ToString ().Replace ("\"", string.Empty))]) {
+		if (Car.GetComponent<InfoCar> ().lesopoval_tuns [int.Parse (MainScript.jsonCars ["cars"] [string.Empty + GameObject.Find ("MAIN").GetComponent<MainScript> ().SelectCars [car_id]] ["tuning"].ToString ().Replace ("\"", string.Empty))]) {
 			PlayerDataCarStatic [car_id][2] = 1;
 		} else {
 			PlayerDataCarStatic [car_id][2] = 0;
 		}
-		if (Car.GetComponent<InfoCar> ().coal_tuns [int.Parse (MainScript.jsonCars ["cars"] [string.Empty + GameObject.Find ("MAIN").GetComponent<MainScript> ().SelectCars [MainScript.curr_car_id - 1]] ["tuning"].ToString ().Replace ("\"", string.Empty))]) {
+		if (Car.GetComponent<InfoCar> ().coal_tuns [int.Parse (MainScript.jsonCars ["cars"] [string.Empty + GameObject.Find ("MAIN").GetComponent<MainScript> ().SelectCars [car_id]] ["tuning"].ToString ().Replace ("\"", string.Empty))]) {
 			PlayerDataCarStatic [car_id][3] = 1;
 		} else {
 			PlayerDataCarStatic [car_id][3] = 0;
 		}
-		if (Car.GetComponent<InfoCar> ().rocket_tuns [int.Parse (MainScript.jsonCars ["cars"] [string.Empty + GameObject.Find ("MAIN").GetComponent<MainScript> ().SelectCars [MainScript.curr_car_id - 1]] ["tuning"].ToString ().Replace ("\"", string.Empty))]) {
+		if (Car.GetComponent<InfoCar> ().rocket_tuns [int.Parse (MainScript.jsonCars ["cars"] [string.Empty + GameObject.Find ("MAIN").GetComponent<MainScript> ().SelectCars [car_id]] ["tuning"].ToString ().Replace ("\"", string.Empty))]) {
 			PlayerDataCarStatic [car_id][4] = 1;
 		} else {
 			PlayerDataCarStatic [car_id][4] = 0;
 		}
-		if (Car.GetComponent<InfoCar> ().chem_tuns [int.Parse (MainScript.jsonCars ["cars"] [string.Empty + GameObject.Find ("MAIN").GetComponent<MainScript> ().SelectCars [MainScript.curr_car_id - 1]] ["tuning"].ToString ().Replace ("\"", string.Empty))]) {
+		if (Car.GetComponent<InfoCar> ().chem_tuns [int.Parse (MainScript.jsonCars ["cars"] [string.Empty + GameObject.Find ("MAIN").GetComponent<MainScript> ().SelectCars [car_id]] ["tuning"].ToString ().Replace ("\"", string.Empty))]) {
 			PlayerDataCarStatic [car_id][5] = 1;
 		} else {
 			PlayerDataCarStatic [car_id][5] = 0;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Facebook.MiniJSON;
 using CodeStage.AntiCheat.ObscuredTypes;
 using System;
 

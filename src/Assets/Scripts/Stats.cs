@@ -3,8 +3,6 @@ using System.IO;
 using System.Net.NetworkInformation;
 using System.Text;
 using UnityEngine;
-using UnityEngine.Advertisements;
-using UnityStandardAssets.ImageEffects;
 
 public class Stats : MonoBehaviour {
 

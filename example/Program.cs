@@ -1,0 +1,2 @@
+// placeholder
+class Program { static void Main() { } }

@@ -1,0 +1,160 @@
+// Stand-in for Unity's static services (the engine is not rebuilt): Time, Application, Screen, Input, PlayerPrefs, Debug, settings; the driver sets their state.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float deltaTime { get; internal set; }
+		public static float time { get; internal set; }
+		public static int frameCount { get; internal set; }
+		public static float timeScale = 1;
+		public static float fixedDeltaTime = 0.02f;
+		internal static void Reset()
+		{
+			deltaTime = time = 0;
+			frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f;
+		}
+	}
+
+	public enum SystemLanguage
+	{
+		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish,
+		French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian,
+		Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian,
+		Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+		internal bool done;
+		internal float prog;
+		public bool allowSceneActivation = true;
+		public bool isDone { get { return done; } }
+		public float progress { get { return prog; } }
+	}
+
+	public static class Application
+	{
+		public static readonly List<string> OpenedURLs = new List<string>(); // every OpenURL call, for the driver
+		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		public static int targetFrameRate = -1;
+		public static int loadedLevel { get; internal set; } = -1;
+		public static string loadedLevelName { get; internal set; } = "";
+
+		public static void LoadLevel(string name) { EngineHost.RequestLevel(name, null); }
+		public static void LoadLevel(int index) { LoadLevel(EngineHost.SceneName(index)); }
+		public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); EngineHost.RequestLevel(name, op); return op; }
+		public static void OpenURL(string url) { OpenedURLs.Add(url); EngineHost.AddLog("Application.OpenURL: " + url); }
+		public static void Quit() { EngineHost.AddLog("Application.Quit"); }
+		internal static void Reset()
+		{
+			OpenedURLs.Clear(); systemLanguage = SystemLanguage.English;
+			targetFrameRate = -1; loadedLevel = -1; loadedLevelName = "";
+		}
+	}
+
+	public static class Screen
+	{
+		public static int width { get; set; } = 1280;
+		public static int height { get; set; } = 720;
+		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
+		internal static void Reset() { width = 1280; height = 720; }
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+
+	// Input for a frame: the driver sets it; touches and the down/up flags are cleared after each frame
+	public static class Input
+	{
+		static readonly List<Touch> touchList = new List<Touch>();
+		static readonly HashSet<int> mouseHeld = new HashSet<int>(), mouseDown = new HashSet<int>(), mouseUp = new HashSet<int>();
+		static readonly HashSet<KeyCode> keyHeld = new HashSet<KeyCode>(), keyDown = new HashSet<KeyCode>(), keyUp = new HashSet<KeyCode>();
+		public static Vector3 mousePosition { get; set; }
+
+		public static void SetTouches(params Touch[] touches) { touchList.Clear(); touchList.AddRange(touches); }
+		public static void SetMouseButton(int button, bool pressed)
+		{
+			if (pressed) { if (mouseHeld.Add(button)) mouseDown.Add(button); }
+			else if (mouseHeld.Remove(button)) mouseUp.Add(button);
+		}
+		public static void SetKey(KeyCode key, bool pressed)
+		{
+			if (pressed) { if (keyHeld.Add(key)) keyDown.Add(key); }
+			else if (keyHeld.Remove(key)) keyUp.Add(key);
+		}
+
+		public static int touchCount { get { return touchList.Count; } }
+		public static Touch GetTouch(int i) { return touchList[i]; }
+		public static bool GetMouseButton(int b) { return mouseHeld.Contains(b); }
+		public static bool GetMouseButtonDown(int b) { return mouseDown.Contains(b); }
+		public static bool GetMouseButtonUp(int b) { return mouseUp.Contains(b); }
+		public static bool GetKey(KeyCode k) { return keyHeld.Contains(k); }
+		public static bool GetKeyDown(KeyCode k) { return keyDown.Contains(k); }
+		public static bool GetKeyUp(KeyCode k) { return keyUp.Contains(k); }
+
+		internal static void EndFrame() { touchList.Clear(); mouseDown.Clear(); mouseUp.Clear(); keyDown.Clear(); keyUp.Clear(); }
+		internal static void Clear()
+		{
+			EndFrame(); mouseHeld.Clear(); keyHeld.Clear(); mousePosition = Vector3.zero;
+		}
+	}
+
+	public static class PlayerPrefs
+	{
+		static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+		public static int GetInt(string key, int defaultValue = 0) { object v; return prefs.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
+		public static float GetFloat(string key, float defaultValue = 0) { object v; return prefs.TryGetValue(key, out v) && v is float f ? f : defaultValue; }
+		public static string GetString(string key, string defaultValue = "") { object v; return prefs.TryGetValue(key, out v) && v is string s ? s : defaultValue; }
+		public static void SetInt(string key, int value) { prefs[key] = value; }
+		public static void SetFloat(string key, float value) { prefs[key] = value; }
+		public static void SetString(string key, string value) { prefs[key] = value; }
+		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
+		public static void DeleteKey(string key) { prefs.Remove(key); }
+		public static void DeleteAll() { prefs.Clear(); }
+		public static void Save() { }
+	}
+
+	public static class Debug
+	{
+		static string Text(object m) { return m == null ? "Null" : m.ToString(); }
+		public static void Log(object message) { EngineHost.AddLog(Text(message)); }
+		public static void LogWarning(object message) { EngineHost.AddLog(Text(message)); }
+		public static void LogError(object message) { EngineHost.AddLog(Text(message)); }
+	}
+
+	public static class QualitySettings
+	{
+		public static int masterTextureLimit;
+		internal static void Reset() { masterTextureLimit = 0; }
+	}
+
+	public static class RenderSettings
+	{
+		public static Material skybox = new Material("Default-Skybox");
+		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f);
+		internal static void Reset() { skybox = new Material("Default-Skybox"); ambientLight = new Color(0.2f, 0.2f, 0.2f); }
+	}
+
+	public static class SystemInfo
+	{
+		// stable per machine: a hash of the machine name
+		public static string deviceUniqueIdentifier { get { return Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant(); } }
+	}
+
+	public static class AudioListener
+	{
+		public static bool pause;
+		public static float volume = 1;
+	}
+}
