@@ -171,8 +171,8 @@ public class MainMenu : MonoBehaviour {
 				sizeX = UnityEngine.Mathf.RoundToInt(sizeX/1.5f);
 				sizeY = UnityEngine.Mathf.RoundToInt(sizeY/1.5f);
 				
-				definition_width[i] = sizeX;
-				definition_height[i] = sizeY;
+				definition_width[definition_width.Length - 2 - i] = sizeX;
+				definition_height[definition_height.Length - 2 - i] = sizeY;
 			}
 		}
 
