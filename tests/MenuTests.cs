@@ -403,6 +403,7 @@ public class MenuTests {
 	// 11. third run: rate prompt; RATED -> save page and a cloud save started
 	[Fact]
 	public void Job11_RatePromptSaves() {
+		Settings.log = true;
 		MainMenu m = Menu(() => PlayerPrefs.SetInt("count_run", 3));
 		AndroidDialog popup = AndroidDialog.open;
 		Assert.IsType<AndroidRateUsPopUp>(popup);

@@ -530,7 +530,7 @@ public class MainScript : MonoBehaviour
 		GameObject.Find("Ropes").GetComponent<Ropes>().CheckRope();
 
 		// подсветка фар
-		GameObject.Find("MAIN/Other/Headlights").GetComponent<Headlights>().EnableHeadlights();
+		if (GameObject.Find("MAIN/Other/Headlights")) GameObject.Find("MAIN/Other/Headlights").GetComponent<Headlights>().EnableHeadlights();
 
 		// подсветка глуша
 		GameObject.Find("MAIN").GetComponent<Smokes>().EnableSmoke(curr_car_id);
