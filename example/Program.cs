@@ -32,7 +32,9 @@ class Program
 
 		Console.WriteLine("> tap " + loading.StartGameButton.name);
 		loading.StartScene();
-		EngineHost.RunFrames(10);
+		EngineHost.RunFrames(2);
+		WWW.WaitAll(); // the menu's version and news requests (they fail at once when offline)
+		EngineHost.RunFrames(8);
 		Show();
 		Console.WriteLine("errors: " + EngineHost.Exceptions.Count);
 	}

@@ -93,6 +93,7 @@ public class MapTests2
 	public void Gift_FoundByCurrentCarIsStoredAndNotShownAgain()
 	{
 		EngineHost.Reset();
+		SA_Singleton<GooglePlayConnection>.Instance.Connect();
 		Collider mine = Car("Niva", out MainScript.curr_car), other = Car("Uaz", out _);
 		var gift = Add<ls_giftanimate>("Gift");
 		gift.sort = 3;
@@ -107,6 +108,7 @@ public class MapTests2
 		EngineHost.Frame();
 		Assert.False(gift);
 		Assert.Equal("00100", PlayerPrefs.GetString("ls_gift"));
+		Assert.Equal(1, SA_Singleton<GooglePlayManager>.instance.achievementSteps["ACHIEVEMENT_ID_GIFTS"]);
 		ls_giftanimate[] g = new[] { 3, 1 }.Select(n => { var x = Add<ls_giftanimate>("Gift" + n); x.sort = n; Add<Animation>("elka_gift", x.gameObject); return x; }).ToArray();
 		EngineHost.Frame();
 		Assert.True(!g[0] && g[1]);

@@ -184,7 +184,7 @@ public static class PhotonNetwork
 	{
 		if (!Ready("CreateRoom")) return false;
 		RoomOptions o = roomOptions ?? new RoomOptions();
-		Join("OnPhotonCreateRoomFailed", true, delegate {
+		Join("OnPhotonCreateRoomFailed", delegate {
 			if (PhotonCloud.Find(roomName) != null) return "A game with this name exists already";
 			Room r = PhotonCloud.OpenRoom(roomName, 0, o.maxPlayers, o.isOpen, o.isVisible);
 			r.version = PhotonCloud.gameVersion;
@@ -196,7 +196,7 @@ public static class PhotonNetwork
 	public static bool JoinRoom(string roomName)
 	{
 		if (!Ready("JoinRoom")) return false;
-		Join("OnPhotonJoinRoomFailed", false, delegate {
+		Join("OnPhotonJoinRoomFailed", delegate {
 			Room r = PhotonCloud.Find(roomName);
 			if (r == null) return "Game does not exist";
 			if (!r.open) return "Game closed";
@@ -209,7 +209,7 @@ public static class PhotonNetwork
 	public static bool JoinRandomRoom()
 	{
 		if (!Ready("JoinRandomRoom")) return false;
-		Join("OnPhotonRandomJoinFailed", false, delegate {
+		Join("OnPhotonRandomJoinFailed", delegate {
 			foreach (Room r in PhotonCloud.Listed(true))
 				if (r.open && (r.maxPlayers == 0 || r.playerCount < r.maxPlayers)) return r;
 			return "No match found";
@@ -218,7 +218,7 @@ public static class PhotonNetwork
 	}
 
 	// pick answers the room to join, or why not
-	static void Join(string failed, bool create, Func<object> pick)
+	static void Join(string failed, Func<object> pick)
 	{
 		Room target = null;
 		steps.Add(delegate {
@@ -236,7 +236,6 @@ public static class PhotonNetwork
 			if (target.playerCount == 1) target.masterId = player.ID;
 			room = target;
 			connectionStateDetailed = ClientState.Joined;
-			if (create) PhotonCloud.Send("OnCreatedRoom");
 			PhotonCloud.Send("OnJoinedRoom");
 		});
 	}

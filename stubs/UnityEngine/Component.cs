@@ -45,7 +45,6 @@ namespace UnityEngine
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { EngineHost.coroutines.ForEach(c => { if (c.owner == this) c.done = true; }); }
 	}
 
 	public class YieldInstruction { }

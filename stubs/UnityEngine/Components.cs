@@ -92,7 +92,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;
-		public float intensity = 1;
 	}
 
 	public class Halo : Behaviour { }
@@ -101,7 +100,6 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool isKinematic;
-		public float mass = 1;
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 	}
 
@@ -152,16 +150,8 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		List<Vector3> points = new List<Vector3>();
-		public float startWidth = 1, endWidth = 1;
-		public int positionCount
-		{
-			get { return points.Count; }
-			set { while (points.Count < value) points.Add(Vector3.zero); if (points.Count > value) points.RemoveRange(value, points.Count - value); }
-		}
-		public void SetVertexCount(int count) { positionCount = count; }
-		public void SetPosition(int index, Vector3 p) { if (index >= points.Count) positionCount = index + 1; points[index] = p; }
+		public void SetPosition(int index, Vector3 p) { while (points.Count <= index) points.Add(Vector3.zero); points[index] = p; }
 		public Vector3 GetPosition(int index) { return points[index]; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
 	}
 
 	public class ParticleSystem : Component
@@ -187,11 +177,9 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public bool mute;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { isPlaying = true; }
 	}
 
 	public class Camera : Behaviour

@@ -67,7 +67,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
@@ -78,35 +77,23 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly List<Touch> touchList = new List<Touch>();
-		static readonly HashSet<int> mouseHeld = new HashSet<int>(), mouseDown = new HashSet<int>(), mouseUp = new HashSet<int>();
-		static readonly HashSet<KeyCode> keyHeld = new HashSet<KeyCode>(), keyDown = new HashSet<KeyCode>(), keyUp = new HashSet<KeyCode>();
+		static readonly HashSet<int> mouseUp = new HashSet<int>();
+		static readonly HashSet<KeyCode> keyHeld = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; set; }
 
 		public static void SetTouches(params Touch[] touches) { touchList.Clear(); touchList.AddRange(touches); }
-		public static void SetMouseButton(int button, bool pressed)
-		{
-			if (pressed) { if (mouseHeld.Add(button)) mouseDown.Add(button); }
-			else if (mouseHeld.Remove(button)) mouseUp.Add(button);
-		}
-		public static void SetKey(KeyCode key, bool pressed)
-		{
-			if (pressed) { if (keyHeld.Add(key)) keyDown.Add(key); }
-			else if (keyHeld.Remove(key)) keyUp.Add(key);
-		}
+		public static void SetMouseButtonUp(int button) { mouseUp.Add(button); }
+		public static void SetKey(KeyCode key, bool pressed) { if (pressed) keyHeld.Add(key); else keyHeld.Remove(key); }
 
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch GetTouch(int i) { return touchList[i]; }
-		public static bool GetMouseButton(int b) { return mouseHeld.Contains(b); }
-		public static bool GetMouseButtonDown(int b) { return mouseDown.Contains(b); }
 		public static bool GetMouseButtonUp(int b) { return mouseUp.Contains(b); }
 		public static bool GetKey(KeyCode k) { return keyHeld.Contains(k); }
-		public static bool GetKeyDown(KeyCode k) { return keyDown.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return keyUp.Contains(k); }
 
-		internal static void EndFrame() { touchList.Clear(); mouseDown.Clear(); mouseUp.Clear(); keyDown.Clear(); keyUp.Clear(); }
+		internal static void EndFrame() { touchList.Clear(); mouseUp.Clear(); }
 		internal static void Clear()
 		{
-			EndFrame(); mouseHeld.Clear(); keyHeld.Clear(); mousePosition = Vector3.zero;
+			EndFrame(); keyHeld.Clear(); mousePosition = Vector3.zero;
 		}
 	}
 
