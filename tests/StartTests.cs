@@ -149,6 +149,7 @@ public class StartTests
 	public void MainMenu_OlderSave_GainsFieldsAndCars()
 	{
 		PlayerPrefs.SetInt("one_start", 1);
+		PlayerPrefs.SetInt("Lang", 3); // a language number of an older version: chosen again from the system's
 		PlayerPrefs.SetString("is_internet", "false");
 		PlayerPrefs.SetString("Settings", "{\"settings\":{\"save\":{\"money\":\"700\",\"name\":\"Old\"},\"game\":{\"definition\":\"0\"}}}");
 		string cars = "";
@@ -160,6 +161,8 @@ public class StartTests
 		JSONObject save = J("Settings")["settings"]["save"], c = J("Cars")["cars"];
 		Assert.Equal("700", S(save["global_money"]));
 		Assert.Equal("0", S(save["count_missions"]));
+		Assert.Equal(1, PlayerPrefs.GetInt("Lang"));
+		Assert.Equal("Shop", m.LocalizText[0].text);
 		Assert.Equal("700", m.TextView[0].text);
 		Assert.Equal("Loading error: no Internet connection.", m.TextView[1].text);
 		Assert.Equal(18, c.list.Count);

@@ -102,7 +102,7 @@ public class MainMenu : MonoBehaviour {
 	/// </summary>
 	public void Start() {
 		// Если старый язык
-		if(PlayerPrefs.HasKey("Lang") && PlayerPrefs.GetInt("Lang") > 2) PlayerPrefs.DeleteKey("Lang");
+		if(PlayerPrefs.HasKey("Lang") && PlayerPrefs.GetInt("Lang") > 2) { PlayerPrefs.DeleteKey("Lang"); Lang.SelectLang(); }
 
 		// Проверяем отзыв по игре
 			if(!PlayerPrefs.HasKey("none_show_gamesave") && !PlayerPrefs.HasKey("none_show_gamesave_time")) {
