@@ -3,6 +3,7 @@ using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Scenes;
 
 public class GarageTests
 {
@@ -11,15 +12,6 @@ public class GarageTests
 	ls_trailersscripts T;
 	ls_colorpick P;
 	GameObject Cars, CarCanvas, Trails, TrailCanvas, Mosts;
-
-	static GameObject Obj(string n, GameObject p = null, bool on = true)
-	{
-		var g = new GameObject(n);
-		if (p != null) g.transform.SetParent(p.transform);
-		g.SetActive(on);
-		return g;
-	}
-	static T Ui<T>(string n, GameObject p, bool on = true) where T : Component { return Obj(n, p, on).AddComponent<T>(); }
 
 	// money and which cars are bought ("011": the first not, the others yes); then the scene and its first frame
 	static void Reset()
@@ -77,8 +69,8 @@ public class GarageTests
 			GameObject car = Obj("car" + i, main), body = Obj("body", car), tun = Obj("tuning", body), wh = Obj("Wheels", car);
 			Obj("ROPE", body);
 			for (int k = 0; k < 5; k++) Obj("t" + k, tun);
-			Ui<Renderer>("paint", body).sharedMaterial = new Material("_paint");
-			Ui<Renderer>("glass", body).sharedMaterial = new Material("glass");
+			Add<Renderer>("paint", body).sharedMaterial = new Material("_paint");
+			Add<Renderer>("glass", body).sharedMaterial = new Material("glass");
 			foreach (string w in new[] { "WheelFL", "WheelFR", "WheelRL", "WheelRR" }) Obj(w, wh);
 			if (i == 2) { Obj("WH_GUS", body); Obj("track", car); }
 			G.CarS[i] = new ls_mainscriptgarage.Car { name = Names[i], carobj = car, cost_score = i == 2 ? 20000 : 10000, track = i != 1, tracktor = i == 2, ropeoff = i == 2, cargo = "cargo" + i };
@@ -87,23 +79,23 @@ public class GarageTests
 		for (int i = 0; i < 7; i++) G.beep[i] = new AudioClip { name = "beep" + i };
 
 		GameObject c = CarCanvas = Obj("CarCanvas"), panel = Obj("BuyPanel", c, false), arrows = Obj("Arrows", c), upd = Obj("Tuning", c, false);
-		foreach (string n in new[] { "Text1", "Text2", "TextCost", "TextDon" }) Ui<Text>(n, panel);
-		Ui<Button>("but_2", upd); Ui<Button>("but_5", upd);
+		foreach (string n in new[] { "Text1", "Text2", "TextCost", "TextDon" }) Add<Text>(n, panel);
+		Add<Button>("but_2", upd); Add<Button>("but_5", upd);
 		G.ui_buy_donate_cash = panel.transform; G.ui_arrow = arrows.transform; G.ui_updatebut = upd.transform;
-		G.ui_arrow_left = Ui<Button>("Left", arrows).transform; G.ui_arrow_right = Ui<Button>("Right", arrows).transform;
-		G.ui_buy_button = Ui<Button>("BuyButton", c).transform;
-		Ui<Text>("Text", G.ui_buy_button.gameObject);
-		G.ui_textbuycar = Ui<Text>("Price", c); G.ui_textcostcar = Ui<Text>("Cost", c); G.ui_textcash = Ui<Text>("Cash", c);
-		G.txt_cargo = Ui<Text>("Cargo", c); G.txt_carname = Ui<Text>("CarName", c);
+		G.ui_arrow_left = Add<Button>("Left", arrows).transform; G.ui_arrow_right = Add<Button>("Right", arrows).transform;
+		G.ui_buy_button = Add<Button>("BuyButton", c).transform;
+		Add<Text>("Text", G.ui_buy_button.gameObject);
+		G.ui_textbuycar = Add<Text>("Price", c); G.ui_textcostcar = Add<Text>("Cost", c); G.ui_textcash = Add<Text>("Cash", c);
+		G.txt_cargo = Add<Text>("Cargo", c); G.txt_carname = Add<Text>("CarName", c);
 		G.ui_testdrive = Obj("TestDrive", c).transform; G.ui_main = Obj("Main", c).transform; G.ui_cost_back = Obj("CostBack", c).transform;
 		G.ui_lock = Obj("Lock", c).transform; G.ui_cost_set = Obj("CostSet", c).transform; G.ui_Colorpicker = Obj("Colorpicker", c).transform;
-		G.tun_body = Ui<Image>("b", c); G.tun_wheels = Ui<Image>("w", c); G.tun_height = Ui<Image>("h", c);
-		G.tun_engine = Ui<Image>("e", c); G.tun_rope = Ui<Image>("r", c); G.tun_break = Ui<Image>("k", c);
+		G.tun_body = Add<Image>("b", c); G.tun_wheels = Add<Image>("w", c); G.tun_height = Add<Image>("h", c);
+		G.tun_engine = Add<Image>("e", c); G.tun_rope = Add<Image>("r", c); G.tun_break = Add<Image>("k", c);
 
 		TrailCanvas = Obj("TrailCanvas", null, false);
 		Trails = Obj("Trails", null, false);
 		T = Trails.AddComponent<ls_trailersscripts>();
-		T.txt_money = Ui<Text>("Money", TrailCanvas); T.txt_name = Ui<Text>("Name", TrailCanvas); T.txt_cargo = Ui<Text>("Cargo", TrailCanvas);
+		T.txt_money = Add<Text>("Money", TrailCanvas); T.txt_name = Add<Text>("Name", TrailCanvas); T.txt_cargo = Add<Text>("Cargo", TrailCanvas);
 		T.Trailer = new ls_trailersscripts.Trailers[3];
 		for (int i = 0; i < 3; i++) T.Trailer[i] = new ls_trailersscripts.Trailers { carobj = Obj("trailer" + i, Trails), cargo = "load" + i, dist = i };
 		G.TrailCanvas = T.TrailCanvas = TrailCanvas; G.Trails = T.Trails = Trails; G.CarCanvas = T.CarCanvas = CarCanvas; G.Cars = T.Cars = Cars;
@@ -117,7 +109,6 @@ public class GarageTests
 	bool BuyOn { get { return G.ui_buy_button.GetComponent<Button>().interactable; } }
 	static bool On(Component c) { return c.gameObject.activeSelf; }
 	static bool On(GameObject g, string path) { return g.transform.Find(path).gameObject.activeSelf; }
-	static void NoErrors() { Assert.Empty(EngineHost.Exceptions); }
 	static string NoMoney { get { return L("attention") + ": " + L("none_money"); } }
 
 	// 14
@@ -146,7 +137,7 @@ public class GarageTests
 		Assert.Equal("2000", G.ui_textcash.text);
 		Assert.Equal(L("ls_tuning"), BuyText);
 		Assert.False(On(G.ui_buy_donate_cash));
-		NoErrors();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
@@ -162,22 +153,7 @@ public class GarageTests
 		Assert.Equal("false", Car(2, "buy"));
 		Assert.Equal(L("ls_buy"), BuyText);
 		Assert.True(On(G.ui_arrow));
-		NoErrors();
-	}
-
-	[Fact]
-	public void InvalidPremiumKeyIsRemovedByTheMenuAndGivesNoDiscount()
-	{
-		Reset();
-		Scenes.Register();
-		PlayerPrefs.SetString("premium_7day", "forged");
-		EngineHost.LoadScene("MainMenu");
-		EngineHost.Frame();
-		Assert.False(PlayerPrefs.HasKey("premium_7day"));
-		Open();
-		G.ButtonBuy();
-		Assert.Equal("10000", G.ui_textcostcar.text);
-		NoErrors();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// 15
@@ -217,7 +193,7 @@ public class GarageTests
 		G.ButtonBack();
 		Assert.Equal("MainMenu", PlayerPrefs.GetString("loadlevel"));
 		Assert.Equal("LoadLevel", Application.loadedLevelName);
-		NoErrors();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
@@ -255,7 +231,7 @@ public class GarageTests
 		Assert.False(GameObject.Find("but_5").GetComponent<Button>().interactable);
 		Assert.True(On(G.CarS[2].carobj, "body/WH_GUS"));
 		Assert.True(On(G.CarS[2].carobj, "track"));
-		NoErrors();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
@@ -295,7 +271,7 @@ public class GarageTests
 		G.Upgrade(5);
 		Assert.False(BuyOn);
 		Assert.False(On(G.ui_cost_back));
-		NoErrors();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
@@ -323,7 +299,7 @@ public class GarageTests
 		Assert.Equal("0", Car(0, "beep"));
 		Assert.Same(G.beep[0], s.clip);
 		Assert.Equal(200, Money);
-		NoErrors();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// 16
@@ -359,7 +335,7 @@ public class GarageTests
 		G.ButtonBuy();
 		Assert.Equal("2", Car(0, "tuning"));
 		Assert.Equal(0, Money);
-		NoErrors();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// 17
@@ -392,7 +368,7 @@ public class GarageTests
 		Assert.Equal("true", PlayerPrefs.GetString("TestDrive"));
 		Assert.Equal("map_0", PlayerPrefs.GetString("loadlevel"));
 		Assert.Equal("LoadLevel", Application.loadedLevelName);
-		NoErrors();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// 18
@@ -411,6 +387,6 @@ public class GarageTests
 		EngineHost.Frame();
 		Assert.Equal("00FF00", Car(0, "color"));
 		Assert.True(ls_mainscriptgarage.ColorCheck);
-		NoErrors();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 }

@@ -4,19 +4,12 @@ using EVP;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Scenes;
 
 // Map jobs 25-31 (issue 8): winch, weather and ground, respawn, minimap, day and night, details, screenshot
 public class MapTests2
 {
-	static GameObject Obj(string name, GameObject parent = null)
-	{
-		var g = new GameObject(name);
-		if (parent) g.transform.SetParent(parent.transform, false);
-		return g;
-	}
-	static T Add<T>(string name, GameObject parent = null) where T : Component { return Obj(name, parent).AddComponent<T>(); }
 	static void Enter(Component zone, Collider c) { zone.gameObject.SendMessage("OnTriggerEnter", c); }
-	static void Clean() { Assert.Empty(EngineHost.Exceptions); }
 	// a car as the zones see it: Name/body/Collider
 	static Collider Car(string name, out GameObject car)
 	{
@@ -42,7 +35,7 @@ public class MapTests2
 		Assert.True(light.color == Color.green && sky() == Color.black);
 		EngineHost.RunFrames(40, 0.5f);
 		Assert.True(light.color == Color.red && sky() == Color.white);
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// 30. small world scripts: ls_shlagbaum, scr_boom, ls_giftanimate, Mosts, Smoke/Smokes
@@ -68,7 +61,7 @@ public class MapTests2
 		Enter(bar, car);
 		EngineHost.RunFrames(10, 0.1f);
 		Assert.InRange(gate.localEulerAngles.z, 17, 21);
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
@@ -86,7 +79,7 @@ public class MapTests2
 		Assert.True(boom.transform.forward == Vector3.back);
 		EngineHost.RunFrames(20);
 		Assert.False(boom);
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
@@ -112,7 +105,7 @@ public class MapTests2
 		ls_giftanimate[] g = new[] { 3, 1 }.Select(n => { var x = Add<ls_giftanimate>("Gift" + n); x.sort = n; Add<Animation>("elka_gift", x.gameObject); return x; }).ToArray();
 		EngineHost.Frame();
 		Assert.True(!g[0] && g[1]);
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
@@ -158,7 +151,7 @@ public class MapTests2
 		Assert.True(!sm[0].gameObject.activeSelf && sm[1].gameObject.activeSelf);
 		smokes.EnableSmoke(0);
 		Assert.True(sm[0].gameObject.activeSelf && !sm[1].gameObject.activeSelf);
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// 31. Screenshot: controls hidden, picture saved to the gallery, shown with a caption, controls back, input reset
@@ -185,7 +178,7 @@ public class MapTests2
 		Assert.False(s.Watermark.activeSelf);
 		Assert.True(ControlMobileUI.handbrakeInputUI);
 		Assert.Empty(AndroidMessage.shown);
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	static Screenshot Shot(out GameObject wheel)
@@ -223,7 +216,7 @@ public class MapTests2
 		s.Share("vk");
 		s.Share("com.vkontakte");
 		Assert.Equal(new[] { "", " to com.vkontakte" }, EngineHost.Log.Where(l => l.StartsWith("AndroidSocialGate")).Select(l => l.Substring(l.IndexOf("download") + 8)));
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// ---- on the map (MapScene)
@@ -277,7 +270,7 @@ public class MapTests2
 		Assert.Equal(Lang.mess["none_lenght2"], AndroidToast.shown.Last());
 		Assert.True(line.GetPosition(0) == Vector3.zero && line.GetPosition(1) == Vector3.zero && Rope.ls_throt == 0);
 		Assert.Same(ropes.Rope[0], btn.image.sprite);
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
@@ -295,14 +288,14 @@ public class MapTests2
 			Assert.True(ropes.ButtonRope.activeSelf);
 			Assert.Equal(labels[i - 1], MapScene.Get<Text>("RopeButton/Text").text);
 		}
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 		MapScene.Prepare(0);
 		MapScene.SetCar(0, "wheel", 19);
 		MapScene.SetCar(0, "rope", 3);
 		MapScene.Load();
 		Assert.Equal("UAZ469Tank", MainScript.curr_car.name);
 		Assert.False(MapScene.Get<Ropes>("Ropes").ButtonRope.activeSelf);
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// 26. Weather and ground: a rain zone turns the rain on and the default back; mud cuts, ice slips, both restored
@@ -340,7 +333,7 @@ public class MapTests2
 		Near(before, Params(vc));
 		MapScene.Exit(ice, car);
 		Assert.Equal(1f, vc.tireFriction);
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
@@ -367,7 +360,7 @@ public class MapTests2
 		Assert.False(car.GetComponent<InfoCar>().water_car);
 		smoke.Enable(false);
 		Assert.True(smoke.Normal.All(e => e.emit));
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// 27. Respawn: from the pause to the spawn point; in a mission (ResetSpawn zone) to the mission start; kinematic for 0.2 s
@@ -402,7 +395,7 @@ public class MapTests2
 		Assert.True(car.transform.position == p.transform.position && rb.isKinematic && !ControlMobileUI.pause_bool);
 		Assert.Equal(90, car.transform.eulerAngles.y, 2);
 		Assert.Equal(0, car.transform.eulerAngles.x, 2);
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// 28. Minimap: in pause the icons follow the cars; cargo icons by each car's own tuning and the mission state
@@ -444,7 +437,7 @@ public class MapTests2
 		MapScene.Enter(p.EndPointTransform.GetComponent<MissionEnd>(), MapScene.Car(1));
 		pause();
 		Assert.True(barrels.enabled && !privoz.enabled);
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// 30. Headlights and hands follow the current car and camera view; Bake; InfoCar beep, animation, cargo check
@@ -490,7 +483,7 @@ public class MapTests2
 		Assert.True(Ch(cars[0], "body/MainBone").GetComponent<Animation>().isPlaying);
 		Assert.True(info.CheckGryz("barrels"));
 		Assert.False(info.CheckGryz("coal") || info.CheckGryz("other"));
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
@@ -509,6 +502,6 @@ public class MapTests2
 		Assert.False(Ch(car, "body/Others/Drivers").activeSelf);
 		MapScene.Main.ChangeCar();
 		Assert.Equal("Car", MapScene.Car(1).tag);
-		Clean();
+		Assert.Empty(EngineHost.Exceptions);
 	}
 }

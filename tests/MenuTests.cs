@@ -46,7 +46,7 @@ public class MenuTests {
 	static MainMenu Menu(Action extra = null) {
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		EngineHost.Reset();
-		MainMenu.map_id = 1;
+		MainMenu.map_id = 1; Settings.log = true; // the game's default: Job11 reads the log
 		Scenes.Register();
 		EngineHost.RegisterScene("MainMenu", () => { Build(); if (extra != null) extra(); });
 		return Reload();
@@ -80,26 +80,10 @@ public class MenuTests {
 		return l;
 	}
 
-	// 3. the menu on a Ukrainian phone: Lang picks Ukrainian, Localize writes its texts
+	// 3. Lang maps the system language once and keeps it; on a Ukrainian phone the menu's Localize texts are Ukrainian
 	[Fact]
-	public void Job3_LanguageFromSystemAndLocalizedTexts() {
-		Text shop = null, play = null, nick = null;
-		Menu(() => {
-			PlayerPrefs.SetString("name", "Ivan");
-			Application.systemLanguage = SystemLanguage.Ukrainian;
-			shop = Loc("shop", true).GetComponent<Text>();
-			play = Loc("play", false, "garage", " (", ")").GetComponent<Text>();
-			nick = Loc("nick_realtime", true).GetComponent<Text>();
-		});
-		Assert.Equal(2, PlayerPrefs.GetInt("Lang"));
-		Assert.Equal("МАГАЗИН", shop.text);
-		Assert.Equal("Грати (Гараж)", play.text);
-		Assert.Equal("IVAN", nick.text);
-	}
-
-	[Fact]
-	public void Job3_SelectLangMapsSystemLanguageOnceAndKeepsIt() {
-		var cases = new[] { (SystemLanguage.Russian, 0, "Играть"), (SystemLanguage.English, 1, "Play"), (SystemLanguage.Ukrainian, 2, "Грати"), (SystemLanguage.German, 1, "Play") };
+	public void Job3_LanguageFromSystemOnceAndLocalizedTexts() {
+		var cases = new[] { (SystemLanguage.Russian, 0, "Играть"), (SystemLanguage.English, 1, "Play"), (SystemLanguage.German, 1, "Play") };
 		foreach (var (sys, lang, play) in cases) {
 			EngineHost.Reset();
 			Application.systemLanguage = sys;
@@ -111,6 +95,18 @@ public class MenuTests {
 			Assert.Equal(lang, PlayerPrefs.GetInt("Lang"));
 			Assert.Equal(play, T("play"));
 		}
+		Text shop = null, play2 = null, nick = null;
+		Menu(() => {
+			PlayerPrefs.SetString("name", "Ivan");
+			Application.systemLanguage = SystemLanguage.Ukrainian;
+			shop = Loc("shop", true).GetComponent<Text>();
+			play2 = Loc("play", false, "garage", " (", ")").GetComponent<Text>();
+			nick = Loc("nick_realtime", true).GetComponent<Text>();
+		});
+		Assert.Equal(2, PlayerPrefs.GetInt("Lang"));
+		Assert.Equal("МАГАЗИН", shop.text);
+		Assert.Equal("Грати (Гараж)", play2.text);
+		Assert.Equal("IVAN", nick.text);
 	}
 
 	// 5. each page name shows its pages
@@ -403,7 +399,6 @@ public class MenuTests {
 	// 11. third run: rate prompt; RATED -> save page and a cloud save started
 	[Fact]
 	public void Job11_RatePromptSaves() {
-		Settings.log = true;
 		MainMenu m = Menu(() => PlayerPrefs.SetInt("count_run", 3));
 		AndroidDialog popup = AndroidDialog.open;
 		Assert.IsType<AndroidRateUsPopUp>(popup);

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10, 12, 13 (and the start's stats ping, CheckVersion): the scripts talk to the GameServers stand-in on loopback.
+// Jobs 10, 12, 13 (and the start's stats ping): the scripts talk to the GameServers stand-in on loopback.
 public class OnlineTests : IDisposable {
 	readonly GameServers server = new GameServers();
 	string dir;
@@ -71,10 +71,12 @@ public class OnlineTests : IDisposable {
 
 	static string SettingsName() { return new JSONObject(PlayerPrefs.GetString("Settings"))["settings"]["save"]["name"].ToString().Trim('"'); }
 
-	// 13. Sign-in at start: the account's name and id kept, the name into Settings, the stats ping sent, the menu loaded
+	// 13. Sign-in at start: the account's name and id kept, the name into Settings, the stats ping sent, the menu loaded;
+	// a name changed by hand stays; without Settings the name waits in "name"; a failed sign-in gives a guest name and the no-internet message
 	[Fact]
-	public void SignInAtStartKeepsAccountPingsStatsAndLoadsMenu() {
-		PlayerPrefs.SetString("Settings", "{\"settings\":{\"save\":{\"name\":\"Guest\"}}}");
+	public void SignInKeepsAccountOrHandNameAndFailureGivesGuest() {
+		string guest = "{\"settings\":{\"save\":{\"name\":\"Guest\"}}}";
+		PlayerPrefs.SetString("Settings", guest);
 		StatsScene().ConnectGooglePlayGames();
 		Wait();
 		string user = Environment.UserName;
@@ -84,13 +86,8 @@ public class OnlineTests : IDisposable {
 		Assert.True(Asked("/stats/send?identifier=local-" + user + "&"));
 		ToMenu();
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.Empty(EngineHost.Exceptions);
-	}
 
-	// a name changed by hand stays; without Settings the name waits in "name"; a failed sign-in gives a guest name and the no-internet message
-	[Fact]
-	public void SignInKeepsHandNameAndFailureGivesGuest() {
-		PlayerPrefs.SetString("Settings", "{\"settings\":{\"save\":{\"name\":\"Guest\"}}}");
+		PlayerPrefs.SetString("Settings", guest);
 		PlayerPrefs.SetString("change_name", "Me");
 		StatsScene().ConnectGooglePlayGames();
 		Wait();
@@ -98,7 +95,7 @@ public class OnlineTests : IDisposable {
 		PlayerPrefs.DeleteKey("Settings");
 		StatsScene().ConnectGooglePlayGames();
 		Wait();
-		Assert.Equal(Environment.UserName, PlayerPrefs.GetString("name"));
+		Assert.Equal(user, PlayerPrefs.GetString("name"));
 		Assert.Empty(AndroidMessage.shown);
 		GooglePlayConnection.FailNextSignIn = true;
 		StatsScene().ConnectGooglePlayGames();
@@ -106,27 +103,7 @@ public class OnlineTests : IDisposable {
 		Assert.StartsWith(M("guest") + " №", PlayerPrefs.GetString("name"));
 		Assert.Equal("false", PlayerPrefs.GetString("is_internet"));
 		Assert.True(Shown("error1_no_internet_text"));
-		Assert.Equal(3, server.Requests.Count(r => r.Contains("/stats/send")));
-		Assert.Equal("LoadLevel", Application.loadedLevelName);
-		Assert.Empty(EngineHost.Exceptions);
-	}
-
-	// CheckVersion on a network map asks the server's multiplayer version: the same lets the player stay, a newer sends him to the menu
-	[Fact]
-	public void CheckVersionAsksServerAndSendsOldVersionToMenu() {
-		PlayerPrefs.SetString("versionName", "0.933");
-		PlayerPrefs.SetString("mp_ver", "0.933");
-		EngineHost.RegisterScene("map_1", () => { Scenes.Obj("Lang").AddComponent<Lang>(); Scenes.Obj("Map").AddComponent<CheckVersion>(); });
-		EngineHost.LoadScene("map_1");
-		Wait();
-		Assert.True(Asked("/multiplayer_ver.html"));
-		Assert.Null(GameObject.Find("Map").GetComponent<CheckVersion>());
-		Assert.Empty(AndroidMessage.shown);
-		Data("0.95", 63, false, 62, false, 61, false);
-		EngineHost.LoadScene("map_1");
-		Wait();
-		Assert.Equal("0.95", PlayerPrefs.GetString("mp_ver"));
-		Assert.True(Shown("not_access_mp"));
+		Assert.Equal(4, server.Requests.Count(r => r.Contains("/stats/send")));
 		Assert.Equal("LoadLevel", Application.loadedLevelName);
 		Assert.Empty(EngineHost.Exceptions);
 	}

@@ -6,7 +6,7 @@ public class crypt
 {
 	public static string md5_crypt(string str)
 	{
-		byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(str));
+		byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(str));
 		StringBuilder sb = new StringBuilder();
 		for (int i = 0; i < hash.Length; i++)
 		{

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum AndroidDialogResult { YES, NO, RATED, REMIND, DECLINED, CLOSED }
+public enum AndroidDialogResult { YES, NO, RATED, REMIND, DECLINED }
 
 public static class AndroidMessage {
 	public static readonly List<string> shown = new List<string>();	// "title: text" of every message shown
@@ -41,7 +41,6 @@ public class AndroidDialog {
 
 	public string title;
 	public string message;
-	public string[] buttons;
 	public event Action<AndroidDialogResult> ActionComplete;
 
 	static AndroidDialog() {
@@ -55,7 +54,6 @@ public class AndroidDialog {
 	protected static T Show<T>(T dialog, string title, string message, params string[] buttons) where T : AndroidDialog {
 		dialog.title = title;
 		dialog.message = message;
-		dialog.buttons = buttons;
 		open = dialog;
 		EngineHost.AddLog(dialog.GetType().Name + ": " + title + ": " + message + " [" + string.Join("/", buttons) + "]");
 		return dialog;

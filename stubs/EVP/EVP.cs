@@ -16,7 +16,6 @@ namespace EVP {
 		public float tireFriction;
 
 		public float throttleInput;
-		public float brakeInput;
 		public float steerInput;
 		public float handbrakeInput;
 
@@ -32,15 +31,12 @@ namespace EVP {
 
 	public class VehicleStandardInput : MonoBehaviour {
 		public float throttleInput;
-		public float brakeInput;
-		public float steerInput;
-		public float handbrakeInput;
 
 		// Clears its inputs and those of the vehicle on the same object.
 		public void ResetParamsInput() {
-			throttleInput = brakeInput = steerInput = handbrakeInput = 0f;
+			throttleInput = 0f;
 			VehicleController controller = GetComponent<VehicleController>();
-			if (controller) controller.throttleInput = controller.brakeInput = controller.steerInput = controller.handbrakeInput = 0f;
+			if (controller) controller.throttleInput = controller.steerInput = controller.handbrakeInput = 0f;
 		}
 	}
 

@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GPConnectionState { STATE_UNCONFIGURED, STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
+public enum GPConnectionState { STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
 
 public class GooglePlayConnectionResult {
 	public bool IsSuccess;
@@ -55,11 +55,9 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection> {
 
 public class GooglePlayManager : SA_Singleton<GooglePlayManager> {
 	public GooglePlayerTemplate player;	// null when signed out
-	public List<string> unlockedAchievements = new List<string>();
 	public Dictionary<string, int> achievementSteps = new Dictionary<string, int>();
 
 	public void UnlockAchievement(string id) {
-		if (!unlockedAchievements.Contains(id)) unlockedAchievements.Add(id);
 		EngineHost.AddLog("GooglePlayManager: achievement " + id + " unlocked");
 	}
 

@@ -5,8 +5,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public enum ClientState { PeerCreated, ConnectingToNameServer, Authenticating, ConnectingToMasterserver, ConnectedToMaster, JoinedLobby, ConnectingToGameserver, Joining, Joined, Disconnected }
-public enum DisconnectCause { ExceptionOnConnect, DisconnectByServer, DisconnectByServerTimeout, MaxCcuReached }
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum DisconnectCause { }
+public enum PhotonTargets { All, Others }
 
 public class RoomOptions
 {
@@ -141,10 +141,9 @@ public static class PhotonNetwork
 		PhotonCloud.gameVersion = gameVersion;
 		connectionStateDetailed = ClientState.ConnectingToNameServer;
 		steps.Add(delegate {
-			if (!PhotonCloud.unreachable && !PhotonCloud.maxCcuReached) { connectionStateDetailed = ClientState.Authenticating; return; }
+			if (!PhotonCloud.maxCcuReached) { connectionStateDetailed = ClientState.Authenticating; return; }
 			Drop();
-			if (PhotonCloud.maxCcuReached) PhotonCloud.Send("OnPhotonMaxCccuReached");
-			else PhotonCloud.Send("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
+			PhotonCloud.Send("OnPhotonMaxCccuReached");
 			PhotonCloud.Send("OnDisconnectedFromPhoton");
 		});
 		To(ClientState.ConnectingToMasterserver);

@@ -22,14 +22,6 @@ public class PhotonView : Photon.MonoBehaviour
 
 	public bool isMine { get { return ownerId == PhotonNetwork.player.ID || (ownerId == 0 && PhotonNetwork.isMasterClient); } }
 
-	public PhotonPlayer owner {
-		get {
-			foreach (PhotonPlayer p in PhotonNetwork.playerList)
-				if (p.ID == ownerId) return p;
-			return null;
-		}
-	}
-
 	public static PhotonView Get(Component component)
 	{
 		return component.GetComponent<PhotonView>();

@@ -26,13 +26,12 @@ namespace UnityEngine
 	{
 		[NonSerialized] Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		[NonSerialized] Dictionary<string, float> floats = new Dictionary<string, float>();
-		[NonSerialized] Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		public Texture mainTexture;
 		public Material(string name) { this.name = name; colors["_Color"] = Color.white; }
 		public Material(Material source)
 		{
 			name = source.name; mainTexture = source.mainTexture;
-			colors = new Dictionary<string, Color>(source.colors); floats = new Dictionary<string, float>(source.floats); offsets = new Dictionary<string, Vector2>(source.offsets);
+			colors = new Dictionary<string, Color>(source.colors); floats = new Dictionary<string, float>(source.floats);
 		}
 		internal override Object CopyAsset() { return new Material(this); }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -40,11 +39,10 @@ namespace UnityEngine
 		public void SetColor(string n, Color c) { colors[n] = c; }
 		public float GetFloat(string n) { float f; return floats.TryGetValue(n, out f) ? f : 0; }
 		public void SetFloat(string n, float f) { floats[n] = f; }
-		public Vector2 GetTextureOffset(string n) { Vector2 v; return offsets.TryGetValue(n, out v) ? v : Vector2.zero; }
-		public void SetTextureOffset(string n, Vector2 v) { offsets[n] = v; }
+		public void SetTextureOffset(string n, Vector2 v) { } // nothing is drawn
 	}
 
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3 }
 
 	public class Texture : Object
 	{
@@ -55,11 +53,9 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		Color[] pixels;
-		public TextureFormat format { get; private set; }
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
-			this.width = width; this.height = height; this.format = format;
+			this.width = width; this.height = height;
 			pixels = new Color[width * height];
 		}
 		internal override Object CopyAsset() { var t = (Texture2D)base.CopyAsset(); t.pixels = (Color[])pixels.Clone(); return t; }
@@ -82,10 +78,9 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
-			return new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
+			return new Sprite { texture = texture, name = texture != null ? texture.name : "" };
 		}
 	}
 
@@ -168,18 +163,14 @@ namespace UnityEngine
 	{
 		public bool isPlaying { get; private set; }
 		public bool Play() { isPlaying = true; return true; }
-		public bool Play(string animation) { isPlaying = true; return true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class AudioClip : Object { }
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class Camera : Behaviour
@@ -208,7 +199,6 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
 		public float distance;
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
@@ -228,7 +218,7 @@ namespace UnityEngine
 				float d;
 				if (!c.enabled || !c.bounds.IntersectRay(ray, out d) || d > best) continue;
 				best = d; found = true;
-				hit = new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d, normal = -ray.direction };
+				hit = new RaycastHit { collider = c, distance = d };
 			}
 			return found;
 		}

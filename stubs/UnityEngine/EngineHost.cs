@@ -41,7 +41,7 @@ namespace UnityEngine
 			PendingLevel = null; pendingOp = null; inFrame = building = false;
 			time = fixedTime = 0;
 			Time.Reset(); Input.Clear(); PlayerPrefs.DeleteAll(); Screen.Reset(); Application.Reset();
-			QualitySettings.Reset(); RenderSettings.Reset(); AudioListener.pause = false; AudioListener.volume = 1;
+			QualitySettings.Reset(); RenderSettings.Reset(); AudioListener.pause = false;
 			Resetting?.Invoke();
 		}
 
@@ -52,12 +52,11 @@ namespace UnityEngine
 			scenes[name] = build;
 		}
 		internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
-		internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : "#" + index; }
 
 		public static void LoadScene(string name)
 		{
 			PendingLevel = null;
-			if (pendingOp != null) { pendingOp.done = true; pendingOp.prog = 1; pendingOp = null; }
+			if (pendingOp != null) { pendingOp.done = true; pendingOp = null; }
 			foreach (GameObject g in objects.ToArray()) DestroyNow(g);
 			toDestroy.Clear(); delayedDestroy.Clear();
 			Application.loadedLevelName = name;
@@ -142,11 +141,7 @@ namespace UnityEngine
 				foreach (Object o in all) DestroyNow(o);
 			}
 			Input.EndFrame();
-			if (PendingLevel != null)
-			{
-				if (pendingOp == null || pendingOp.allowSceneActivation) LoadScene(PendingLevel);
-				else pendingOp.prog = 0.9f;
-			}
+			if (PendingLevel != null && (pendingOp == null || pendingOp.allowSceneActivation)) LoadScene(PendingLevel);
 		}
 
 		static List<MonoBehaviour> Behaviours()

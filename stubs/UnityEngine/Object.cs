@@ -97,7 +97,7 @@ namespace UnityEngine
 			return g;
 		}
 
-		// as Unity: the engine's own state, and the scripts' public or [SerializeField] fields of serializable types
+		// as Unity: the engine's own state, and the scripts' public fields of serializable types
 		// (values, Unity objects, [Serializable] classes, arrays and lists of them); other fields keep their initial value
 		static void CopyFields(object src, object dst, Dictionary<object, object> map)
 		{
@@ -107,7 +107,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-					if (engine || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType))
+					if (engine || f.IsPublic && Serializable(f.FieldType))
 						f.SetValue(dst, Remap(f.GetValue(src), map, 0));
 				}
 			}
@@ -151,7 +151,6 @@ namespace UnityEngine
 		}
 	}
 
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute

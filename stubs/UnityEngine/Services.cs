@@ -18,21 +18,13 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SystemLanguage
-	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish,
-		French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian,
-		Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian,
-		Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
-	}
+	public enum SystemLanguage { English, German, Russian, Ukrainian }
 
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool done;
-		internal float prog;
 		public bool allowSceneActivation = true;
 		public bool isDone { get { return done; } }
-		public float progress { get { return prog; } }
 	}
 
 	public static class Application
@@ -44,7 +36,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 
 		public static void LoadLevel(string name) { EngineHost.RequestLevel(name, null); }
-		public static void LoadLevel(int index) { LoadLevel(EngineHost.SceneName(index)); }
 		public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); EngineHost.RequestLevel(name, op); return op; }
 		public static void OpenURL(string url) { OpenedURLs.Add(url); EngineHost.AddLog("Application.OpenURL: " + url); }
 		public static void Quit() { EngineHost.AddLog("Application.Quit"); }
@@ -71,7 +62,7 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+	public enum KeyCode { Escape = 27 }
 
 	// Input for a frame: the driver sets it; touches and the down/up flags are cleared after each frame
 	public static class Input
@@ -109,7 +100,6 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { prefs.Remove(key); }
 		public static void DeleteAll() { prefs.Clear(); }
-		public static void Save() { }
 	}
 
 	public static class Debug
@@ -129,8 +119,7 @@ namespace UnityEngine
 	public static class RenderSettings
 	{
 		public static Material skybox = new Material("Default-Skybox");
-		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f);
-		internal static void Reset() { skybox = new Material("Default-Skybox"); ambientLight = new Color(0.2f, 0.2f, 0.2f); }
+		internal static void Reset() { skybox = new Material("Default-Skybox"); }
 	}
 
 	public static class SystemInfo
@@ -142,6 +131,5 @@ namespace UnityEngine
 	public static class AudioListener
 	{
 		public static bool pause;
-		public static float volume = 1;
 	}
 }
