@@ -454,8 +454,9 @@ public class MapTests2
 		MapScene.Prepare(0, 1);
 		MapScene.SetCar(0, "tuning", 2);
 		HandsGroup hands = null;
-		MapScene.Load(c => { Drivers(c); c.GetComponent<InfoCar>().barrels_tuns[2] = true; }, () => Hands(out hands));
+		MapScene.Load(c => { Drivers(c); c.GetComponent<InfoCar>().barrels_tuns[2] = true; MapScene.Obj<RotateNick>("Nick", Ch(c, "body")); }, () => Hands(out hands));
 		GameObject[] cars = { MapScene.Car(0), MapScene.Car(1) };
+		Assert.Null(cars[0].transform.Find("body/Nick")); // no nick tag off the network
 		Func<int, bool> halo = i => Ch(cars[i], "body/Others/Headlights/HaloLight").activeSelf;
 		Func<int, string, bool> rear = (i, n) => Ch(cars[i], "body/Others/Headlights/HaloLight/RearLight/RearLight" + n).GetComponent<Halo>().enabled;
 		Func<int, bool> baked = i => rear(i, "1") && rear(i, "2");

@@ -77,9 +77,10 @@ public class MultiplayerTests
 		Assert.Equal("Attention: Server with this name already exists", LastMessage);
 		EngineHost.RunFrames(5);
 		Assert.Null(PhotonNetwork.room);
-		// else created (the toggle makes it private: closed); Joining loads the map
+		// else created (the toggle makes it private: not listed, still open); Joining loads the map; a comma-decimal locale reads the versions too
 		Name("Beta");
 		Get<Toggle>("Toggle").isOn = true;
+		CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
 		c.CreateServer();
 		seen = Run(() => PhotonNetwork.room != null);
 		Assert.Equal(new[] { "Connecting to game server..." }, seen);
@@ -87,8 +88,10 @@ public class MultiplayerTests
 		Room r = PhotonNetwork.room;
 		Assert.Equal("Beta", r.name);
 		Assert.Equal(6, r.maxPlayers);
-		Assert.False(r.open);
+		Assert.False(r.visible);
+		Assert.True(r.open);
 		Assert.True(PhotonNetwork.isMasterClient);
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
@@ -285,12 +288,13 @@ public class MultiplayerTests
 	[InlineData("random")]
 	public void InGame_ConnectCreatesRoomOrRandomFailureCreatesOne(string mode)
 	{
-		Map(mode);
+		Map(mode, before: () => PlayerPrefs.SetString("visible", "False"));
 		Room r = PhotonNetwork.room;
 		if (mode == "create") Assert.Equal("Trail", r.name);
 		else Assert.Matches(@"^\d{3}-\d{3}$", r.name);
 		Assert.Equal(mode == "create" ? 6 : 4, r.maxPlayers);
 		Assert.True(r.open);
+		Assert.Equal(mode != "create", r.visible);
 		Assert.Equal(PhotonNetwork.player.ID, MapScene.Car(0).GetComponent<PhotonView>().ownerId);
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -374,7 +378,7 @@ public class MultiplayerTests
 		server.Start(0);	// multiplayer_ver.html: 0.933
 		try
 		{
-			Map("create", version, () => Environment.SetEnvironmentVariable("DOT_SERVER", server.Address));
+			Map("create", version, () => { Environment.SetEnvironmentVariable("DOT_SERVER", server.Address); CultureInfo.CurrentCulture = new CultureInfo("ru-RU"); });
 			for (int i = 0; i < 5; i++) { WWW.WaitAll(); EngineHost.Frame(); }
 			Assert.Equal("0.933", PlayerPrefs.GetString("mp_ver"));
 			if (back)
@@ -394,6 +398,7 @@ public class MultiplayerTests
 		{
 			server.Stop();
 			Environment.SetEnvironmentVariable("DOT_SERVER", null);
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		}
 	}
 }

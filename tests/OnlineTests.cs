@@ -160,6 +160,9 @@ public class OnlineTests : IDisposable {
 		OpenMenu();
 		PlayerPrefs.SetString("ls_whsbuy", "1,3");
 		PlayerPrefs.SetString("ls_bodybuy", "2");
+		JSONObject settings = new JSONObject(PlayerPrefs.GetString("Settings"));
+		settings["settings"]["save"].SetField("name", "Max=1");
+		PlayerPrefs.SetString("Settings", settings.Print());
 		string[] saved = KeptNow();
 		SaveScript save = Menu.GetComponent<SaveScript>();
 		save.CheckAccount("save");
@@ -184,7 +187,7 @@ public class OnlineTests : IDisposable {
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// no save on the server -> "no_save"; the third quick press -> "dont_press_fast" and nothing sent
+	// no save on the server -> "no_save"; the third quick press -> "dont_press_fast" and nothing sent; a minute later it goes again
 	[Fact]
 	public void LoadWithoutSaveAndTooFastPresses() {
 		OpenMenu();
@@ -198,6 +201,10 @@ public class OnlineTests : IDisposable {
 		Wait();
 		Assert.True(Shown("dont_press_fast"));
 		Assert.Equal(1, server.Requests.Count(r => r.Contains("/saves/load")));
+		EngineHost.Frame(61);
+		save.CheckAccount("load");
+		Wait();
+		Assert.Equal(2, server.Requests.Count(r => r.Contains("/saves/load")));
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }

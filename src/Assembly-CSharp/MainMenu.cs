@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Text;
+using System.Globalization;
 
 public class MainMenu : MonoBehaviour { 
 	public string SecretKeyMp;
@@ -637,7 +638,7 @@ public class MainMenu : MonoBehaviour {
 				GameObject.Find("AdMobFullscreen").GetComponent<AndroidAdMobBannerInterstitial>().ShowBanner();
 				break;
 			case "network":
-					if(float.Parse(PlayerPrefs.GetString("versionName")) >= float.Parse(PlayerPrefs.GetString("mp_ver"))) {
+					if(float.Parse(PlayerPrefs.GetString("versionName"), CultureInfo.InvariantCulture) >= float.Parse(PlayerPrefs.GetString("mp_ver"), CultureInfo.InvariantCulture)) {
 					PlayerPrefs.DeleteKey("Car2");
 					PlayerPrefs.SetString("menu_page", "network");
 					GameObject.Find("AdMobFullscreen").GetComponent<AndroidAdMobBannerInterstitial>().ShowBanner();
@@ -1369,9 +1370,11 @@ public class MainMenu : MonoBehaviour {
 		}
 		
 		if(GameObject.Find("SelectCar1Button/SelectPreviewCar").transform.childCount > 0) {
+			foreach(Transform icon in GameObject.Find("SelectCar1Button/SelectPreviewCar").transform) Destroy(icon.gameObject);
 			GameObject.Find("SelectCar1Button/SelectPreviewCar").transform.DetachChildren();
 		}
 		if(GameObject.Find("SelectCar2Button/SelectPreviewCar").transform.childCount > 0) {
+			foreach(Transform icon in GameObject.Find("SelectCar2Button/SelectPreviewCar").transform) Destroy(icon.gameObject);
 			GameObject.Find("SelectCar2Button/SelectPreviewCar").transform.DetachChildren();
 		}
 		

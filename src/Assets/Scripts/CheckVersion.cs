@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class CheckVersion : MonoBehaviour {
 
@@ -10,7 +11,7 @@ public class CheckVersion : MonoBehaviour {
 	bool ok;
 
 	void Start () {
-		if (float.Parse (PlayerPrefs.GetString ("versionName")) < float.Parse(PlayerPrefs.GetString("mp_ver"))) {
+		if (float.Parse (PlayerPrefs.GetString ("versionName"), CultureInfo.InvariantCulture) < float.Parse(PlayerPrefs.GetString("mp_ver"), CultureInfo.InvariantCulture)) {
 			AndroidMessage.Create (""+Lang.mess["attention"], ""+Lang.mess["not_access_mp"]);
 			PlayerPrefs.SetString ("loadlevel", "MainMenu");
 			Application.LoadLevel ("LoadLevel");
@@ -35,7 +36,7 @@ public class CheckVersion : MonoBehaviour {
 				PlayerPrefs.SetString ("mp_ver", "" + www_getmpver.text);
 
 				//Проверка версии
-				if (float.Parse (PlayerPrefs.GetString ("versionName")) < float.Parse(PlayerPrefs.GetString ("mp_ver"))) {
+				if (float.Parse (PlayerPrefs.GetString ("versionName"), CultureInfo.InvariantCulture) < float.Parse(PlayerPrefs.GetString ("mp_ver"), CultureInfo.InvariantCulture)) {
 					AndroidMessage.Create (""+Lang.mess["attention"], ""+Lang.mess["not_access_mp"]);
 					PlayerPrefs.SetString ("loadlevel", "MainMenu");
 					Application.LoadLevel ("LoadLevel");

@@ -20,8 +20,8 @@ public class ConnectInGame : Photon.MonoBehaviour {
 		case "create":
 			if (Settings.log) { Debug.Log("Идёт создание сервера"); }
 			RoomOptions roomOp = new RoomOptions();
-			roomOp.isOpen = visible;
-			roomOp.isVisible = true;
+			roomOp.isOpen = true;
+			roomOp.isVisible = visible;
 			roomOp.maxPlayers = byte.Parse(string.Empty+maxPlayersRoom);
 			PhotonNetwork.CreateRoom(PlayerPrefs.GetString("roomName"), roomOp, null);
 			break;
@@ -47,8 +47,8 @@ public class ConnectInGame : Photon.MonoBehaviour {
 	}
 	string GenerateName(){
 		string Room = string.Empty;
-		Room = Room+string.Empty+Random.Range(0,9)+Random.Range(0,9)+Random.Range(0,9);
-		Room = Room+"-"+Random.Range(0,9)+Random.Range(0,9)+Random.Range(0,9);
+		Room = Room+string.Empty+Random.Range(0,10)+Random.Range(0,10)+Random.Range(0,10);
+		Room = Room+"-"+Random.Range(0,10)+Random.Range(0,10)+Random.Range(0,10);
 		return Room;
 	}
 	public virtual void OnFailedToConnectToPhoton(DisconnectCause cause) { if (Settings.log) { Debug.LogError("Cause: " + cause); } }

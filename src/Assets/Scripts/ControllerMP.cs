@@ -97,7 +97,7 @@ public class ControllerMP : MonoBehaviour {
 				if (i % 2 == 0) {
 					((GameObject)scr).transform.localRotation = new Quaternion (0, 180, 0, 0);
 				} else {
-					((GameObject)scr).transform.localRotation = new Quaternion (0, 0, 0, 0);
+					((GameObject)scr).transform.localRotation = Quaternion.identity;
 				}
 				((GameObject)scr).transform.localScale = scale;
 				((GameObject)scr).transform.parent.parent.GetComponent<WheelCollider> ().radius = ((GameObject)scr).transform.parent.parent.GetComponent<WheelCollider> ().radius * scale.x;
@@ -124,7 +124,7 @@ public class ControllerMP : MonoBehaviour {
 		Vector3 scale = ((GameObject)_wheel).transform.localScale;
 		((GameObject)_wheel).transform.parent = gameObject.transform.Find("body/tuning/" + dir).transform;
 		((GameObject)_wheel).transform.localPosition = new Vector3 (0, 0, 0);
-		((GameObject)_wheel).transform.localRotation = new Quaternion (0, 0, 0, 0);
+		((GameObject)_wheel).transform.localRotation = Quaternion.identity;
 		((GameObject)_wheel).transform.localScale = scale;
 	}
 

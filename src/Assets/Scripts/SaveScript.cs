@@ -17,6 +17,7 @@ public class SaveScript : MonoBehaviour {
 	
 	int count_click;
 	int count_click_send;
+	float click_time;
 	string action;
 	
 	// Use this for initialization
@@ -85,11 +86,11 @@ public class SaveScript : MonoBehaviour {
 				}
 				
 				if(jsonGet["save_data"] != null){
-					string saveCars = jsonGet["save_data"].ToString().Replace("\\","").Split ("=CARS=" [0]) [2];
-					string saveTrailers = jsonGet["save_data"].ToString().Replace("\\","").Split ("=TRAILERS=" [0]) [6];
-					string saveSettings = jsonGet["save_data"].ToString().Replace("\\","").Split ("=SETTINGS=" [0]) [10];
-					string ls_whsbuy = jsonGet["save_data"].ToString().Replace("\\","").Split ("=WHBUY=" [0]) [14];
-					string ls_bodybuy = jsonGet["save_data"].ToString().Replace("\\","").Split ("=BDBUY=" [0]) [18];
+					string saveCars = jsonGet["save_data"].ToString().Replace("\\","").Split (new string[] {"=CARS="}, System.StringSplitOptions.None) [1];
+					string saveTrailers = jsonGet["save_data"].ToString().Replace("\\","").Split (new string[] {"=TRAILERS="}, System.StringSplitOptions.None) [1];
+					string saveSettings = jsonGet["save_data"].ToString().Replace("\\","").Split (new string[] {"=SETTINGS="}, System.StringSplitOptions.None) [1];
+					string ls_whsbuy = jsonGet["save_data"].ToString().Replace("\\","").Split (new string[] {"=WHBUY="}, System.StringSplitOptions.None) [1];
+					string ls_bodybuy = jsonGet["save_data"].ToString().Replace("\\","").Split (new string[] {"=BDBUY="}, System.StringSplitOptions.None) [1];
 					PlayerPrefs.SetString("Cars", saveCars);
 					PlayerPrefs.SetString("Trailers", saveTrailers);
 					PlayerPrefs.SetString("Settings", saveSettings);
@@ -206,6 +207,12 @@ public class SaveScript : MonoBehaviour {
 	
 	bool CheckClick(){
 		bool check = false;
+		//Через минуту снова можно
+		if(Time.time - click_time > 60f){
+			click_time = Time.time;
+			count_click = 1;
+			count_click_send = 0;
+		}
 		//Слишком часто жмут кнопку
 		if(count_click >= 3 && count_click_send >= 2){
 			AndroidMessage.Create( "" + Lang.mess["attention"], "" + Lang.mess["dont_press_fast"]);	

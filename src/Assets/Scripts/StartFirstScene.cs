@@ -50,6 +50,10 @@ public class StartFirstScene : MonoBehaviour {
 
 	void LoadScene(string identifier, string name)
 	{
+		PlayerPrefs.SetInt ("GameID", 1);
+		PlayerPrefs.SetString ("GameName", "Dirt On Tires");
+		PlayerPrefs.SetString ("versionName", "0.933");
+		PlayerPrefs.SetString ("versionCode", "62");
 		try {
 			AndroidJavaObject handle = new AndroidJavaObject ("android.telephony.TelephonyManager");
 			string imei = handle.Call<string> ("getDeviceId");
@@ -59,10 +63,6 @@ public class StartFirstScene : MonoBehaviour {
 		} catch(Exception) {
 			www_sendstats = new WWW(url_server+"/stats/send?identifier="+identifier+"&unique_id="+SystemInfo.deviceUniqueIdentifier+"&name="+WWW.EscapeURL(name)+"&game_id="+PlayerPrefs.GetInt("GameID")+"&game_ver="+PlayerPrefs.GetString("versionName"));
 		}
-		PlayerPrefs.SetInt ("GameID", 1);
-		PlayerPrefs.SetString ("GameName", "Dirt On Tires");
-		PlayerPrefs.SetString ("versionName", "0.933");
-		PlayerPrefs.SetString ("versionCode", "62");
 		if (!PlayerPrefs.HasKey ("mp_ver")) {
 			PlayerPrefs.SetString ("mp_ver", PlayerPrefs.GetString ("versionName"));
 		}

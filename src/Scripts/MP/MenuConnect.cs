@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.IO;
+using System.Globalization;
 
 public class MenuConnect : MonoBehaviour
 {
@@ -62,6 +63,7 @@ public class MenuConnect : MonoBehaviour
 			// Joining
 			if (network_state == "Joining") {
 				PanelPopUp.SetActive (false);
+				start_game = false;
 				PhotonNetwork.LoadLevel (PlayerPrefs.GetString ("loadlevel"));
 			}
 		}
@@ -134,7 +136,7 @@ public class MenuConnect : MonoBehaviour
 
 	public void LoadScene(string action){
 
-		if (float.Parse (PlayerPrefs.GetString ("versionName")) >= float.Parse (PlayerPrefs.GetString ("mp_ver"))) {
+		if (float.Parse (PlayerPrefs.GetString ("versionName"), CultureInfo.InvariantCulture) >= float.Parse (PlayerPrefs.GetString ("mp_ver"), CultureInfo.InvariantCulture)) {
 			start_connect = false;
 			PlayerPrefs.SetString ("visible", "" + visible);
 			PlayerPrefs.SetString ("roomName", "" + roomName);
@@ -152,8 +154,8 @@ public class MenuConnect : MonoBehaviour
 			case "create":
 				if (Settings.log)
 					Debug.Log ("Идёт создание сервера");
-				RoomOptions options = new RoomOptions () { isVisible = true, maxPlayers = Byte.Parse (string.Empty + maxPlayersRoom) };
-				options.isOpen = visible;
+				RoomOptions options = new RoomOptions () { isVisible = visible, maxPlayers = Byte.Parse (string.Empty + maxPlayersRoom) };
+				options.isOpen = true;
 
 				PhotonNetwork.CreateRoom (PlayerPrefs.GetString ("roomName"), options, null);
 
@@ -201,8 +203,8 @@ public class MenuConnect : MonoBehaviour
 	string GenerateName ()
 	{
 		string tmpStr = string.Empty;
-		tmpStr += string.Empty + UnityEngine.Random.Range (0, 9) + string.Empty + UnityEngine.Random.Range (0, 9) + string.Empty + UnityEngine.Random.Range (0, 9);
-		tmpStr += "-" + UnityEngine.Random.Range (0, 9) + string.Empty + UnityEngine.Random.Range (0, 9) + string.Empty + UnityEngine.Random.Range (0, 9);
+		tmpStr += string.Empty + UnityEngine.Random.Range (0, 10) + string.Empty + UnityEngine.Random.Range (0, 10) + string.Empty + UnityEngine.Random.Range (0, 10);
+		tmpStr += "-" + UnityEngine.Random.Range (0, 10) + string.Empty + UnityEngine.Random.Range (0, 10) + string.Empty + UnityEngine.Random.Range (0, 10);
 		return tmpStr;
 	}
 	public virtual void OnFailedToConnectToPhoton (DisconnectCause cause)

@@ -5,12 +5,11 @@ public class RotateNick : MonoBehaviour {
     bool premium, change = true;
     // Use this for initialization
     void Start () {
+        Camera3D = GameObject.FindWithTag("MainCamera");
         if (!PlayerPrefs.HasKey("multiplayer"))
             Destroy(this.gameObject);
         else
         {
-            Camera3D = GameObject.FindWithTag("MainCamera");
-
             for (int i = 0; i < PhotonNetwork.playerList.Length; i++)
             {
                 if (transform.parent.parent.GetComponent<ControllerMP>()._StateMP == StateMP.OtherPlayer)

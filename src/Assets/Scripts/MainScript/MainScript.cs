@@ -127,7 +127,7 @@ public class MainScript : MonoBehaviour
 				temporary.transform.localPosition = new Vector3(0,0,0);
 
 				if (i % 2 == 0) temporary.transform.localRotation = new Quaternion(0, 180, 0, 0);
-                else temporary.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                else temporary.transform.localRotation = Quaternion.identity;
 
 				temporary.transform.localScale = save_rot_wheel;
 				temporary.transform.parent.parent.GetComponent<WheelCollider>().radius *= save_rot_wheel.x;
@@ -163,7 +163,7 @@ public class MainScript : MonoBehaviour
 		temporary.transform.parent = GameObject.Find(car_name + "/body/tuning/"+dir).transform;
 		temporary.transform.localPosition = new Vector3(0,0,0);
 					
-		temporary.transform.localRotation = new Quaternion(0,0,0,0);
+		temporary.transform.localRotation = Quaternion.identity;
 		temporary.transform.localScale = save_rot_wheel;
 	}
 

@@ -54,7 +54,7 @@ public class ChatRoom : MonoBehaviour {
 			string nonmessage = SendText.transform.parent.GetComponent<InputField> ().text;
 			string pr = "***";
 			for (int v = 0; v < message_words.Length; v++) {
-				nonmessage = nonmessage.Replace (message_words [v], pr);
+				nonmessage = nonmessage.Replace (message_words [v], pr, System.StringComparison.OrdinalIgnoreCase);
 			}
 			PhotonView photonView = PhotonView.Get (this);
 			photonView.RPC ("ChatMessage", PhotonTargets.All, "" + PhotonNetwork.player.name, ""+nonmessage);
