@@ -330,6 +330,18 @@ public class MapTests
 		Assert.NotNull(F("NIVA/FuelBankPortable/ZoneCharge"));
 		main.Open();
 		Assert.Null(F("NIVA/FuelBankPortable/ZoneCharge"));
+		// the tank full while the portable tank fills: the station lets go of both
+		b.GetComponent<FuelTank>().currentFuel = 99.5f;
+		MapScene.Enter(st, b);
+		EngineHost.RunFrames(50);
+		Assert.Equal("benz0", button.sprite.name);
+		// a station with less than a step left gives what it has, and no more
+		b.GetComponent<FuelTank>().currentFuel = 50;
+		st.curr_SizeBank = 0.12f;
+		MapScene.Enter(st, b);
+		EngineHost.RunFrames(100);
+		Assert.Equal(0, st.curr_SizeBank);
+		Assert.True(b.GetComponent<FuelTank>().currentFuel <= 50.12f);
 		NoErrors();
 	}
 }

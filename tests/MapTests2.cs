@@ -177,6 +177,9 @@ public class MapTests2
 		Assert.True(s.CanvasScreenshot.activeSelf && s.CanvasControlObj.activeSelf && wheel.activeSelf);
 		Assert.False(s.Watermark.activeSelf);
 		Assert.True(ControlMobileUI.handbrakeInputUI);
+		s.ScreenShot();
+		EngineHost.RunFrames(2);
+		Assert.True(pic == null && s.ScreenShotImg.sprite.texture.GetPixel(3, 4) == Color.red);
 		Assert.Empty(AndroidMessage.shown);
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -298,12 +301,13 @@ public class MapTests2
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 26. Weather and ground: a rain zone turns the rain on and the default back; mud cuts, ice slips, both restored
+	// 26. Weather and ground: a rain zone turns the rain on and the default back; mud cuts, ice slips, both restored;
+	// a car change keeps the downfall; in auto weather a rain zone brings its rain too
 	static float[] Params(VehicleController v) { return new[] { v.maxSpeedForward, v.maxSpeedReverse, v.maxSteerAngle, v.maxDriveForce, v.maxDriveSlip, v.driveForceToMaxSlip }; }
 	[Fact]
 	public void Weather_RainMudAndIceZones_RestoredOnExit()
 	{
-		MapScene.Prepare(0);
+		MapScene.Prepare(0, 1);
 		PlayerPrefs.SetString("weather_map", "downfall");
 		MapScene.Load(null, () => GameObject.Find("MAIN").GetComponent<DownfallController>()._StateDefault = DownfallController.StateDefault.Snow);
 		GameObject car = MapScene.Car(0);
@@ -333,6 +337,17 @@ public class MapTests2
 		Near(before, Params(vc));
 		MapScene.Exit(ice, car);
 		Assert.Equal(1f, vc.tireFriction);
+		MapScene.Main.ChangeCar();
+		Assert.Equal("001", on());
+		Assert.Empty(EngineHost.Exceptions);
+		MapScene.Prepare(0);
+		MapScene.Load();
+		fall = MapScene.Main.DownfallGameObject.Select(g => g.GetComponent<ParticleSystem>()).ToArray();
+		mud = MapScene.Zone<Gryaz>("Mud", new Vector3(0, 0, 30));
+		mud._StateDownfall = Gryaz.StateDownfall.Rain;
+		EngineHost.Frame();
+		MapScene.Enter(mud, MapScene.Car(0));
+		Assert.Equal("010", on());
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
@@ -454,9 +469,10 @@ public class MapTests2
 		MapScene.Prepare(0, 1);
 		MapScene.SetCar(0, "tuning", 2);
 		HandsGroup hands = null;
-		MapScene.Load(c => { Drivers(c); c.GetComponent<InfoCar>().barrels_tuns[2] = true; MapScene.Obj<RotateNick>("Nick", Ch(c, "body")); }, () => Hands(out hands));
+		MapScene.Load(c => { Drivers(c); c.GetComponent<InfoCar>().barrels_tuns[2] = true; MapScene.Obj<RotateNick>("Nick", Ch(c, "body")); MapScene.Obj("HandsPoints", Ch(c, "body")); MapScene.Obj("child", MapScene.Obj("SteeringWheelParent", Ch(c, "body"))); }, () => Hands(out hands));
 		GameObject[] cars = { MapScene.Car(0), MapScene.Car(1) };
 		Assert.Null(cars[0].transform.Find("body/Nick")); // no nick tag off the network
+		for (int i = 0; i < 2; i++) Assert.True(hands.Hands[i].transform.parent == Ch(cars[i], "body/HandsPoints").transform && hands.HandsPoints[i].transform.parent == Ch(cars[i], "body/SteeringWheelParent/child").transform);
 		Func<int, bool> halo = i => Ch(cars[i], "body/Others/Headlights/HaloLight").activeSelf;
 		Func<int, string, bool> rear = (i, n) => Ch(cars[i], "body/Others/Headlights/HaloLight/RearLight/RearLight" + n).GetComponent<Halo>().enabled;
 		Func<int, bool> baked = i => rear(i, "1") && rear(i, "2");

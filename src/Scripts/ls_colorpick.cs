@@ -19,7 +19,7 @@ public class ls_colorpick : MonoBehaviour
 		int count = 0;
 		foreach(Renderer randr in rend)
 		{
-			if(randr.material.name.Substring(0,1) =="_")
+			if(randr.sharedMaterial.name.Substring(0,1) =="_")
 			{
 				count++;
 				if(count==1)
@@ -44,6 +44,7 @@ public class ls_colorpick : MonoBehaviour
 		int y = (int)mpos.y;
 		
 		Color col = tex.GetPixel(x,y); // get the color that is at the [x,y] position of the screen
+		Destroy(tex);
 		
 		string HEXcolor = ColorUtility.ToHtmlStringRGB (col);
 		

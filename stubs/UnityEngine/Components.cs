@@ -69,6 +69,7 @@ namespace UnityEngine
 		// copies from the stand-in screen (EngineHost.ScreenColor)
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
+			if (!EngineHost.drawn) { Debug.LogError("ReadPixels: the frame is not drawn yet (read at WaitForEndOfFrame); nothing read"); return; }
 			for (int j = 0; j < (int)source.height; j++)
 				for (int i = 0; i < (int)source.width; i++)
 					SetPixel(destX + i, destY + j, EngineHost.ScreenPixel((int)source.x + i, (int)source.y + j));

@@ -17,6 +17,7 @@ namespace UnityEngine
 		static readonly Dictionary<long, Color> screen = new Dictionary<long, Color>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static bool inFrame, building;
+		internal static bool drawn;	// the frame's picture is done: WaitForEndOfFrame code runs, ReadPixels reads the screen
 		static AsyncOperation pendingOp;
 		static double time, fixedTime;
 
@@ -121,10 +122,12 @@ namespace UnityEngine
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update", null);
 				StepCoroutines(false);
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "OnGUI", null);
+				drawn = true;
 				StepCoroutines(true);
 			}
 			finally
 			{
+				drawn = false;
 				EndOfFrame();
 				inFrame = false;
 			}

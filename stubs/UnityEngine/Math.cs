@@ -236,6 +236,8 @@ namespace UnityEngine
 		public static int Abs(int f) { return Math.Abs(f); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
+		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Clamp01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Repeat(float t, float len) { return Clamp(t - (float)Math.Floor(t / len) * len, 0, len); }

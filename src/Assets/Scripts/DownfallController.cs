@@ -60,6 +60,7 @@ public class DownfallController : MonoBehaviour {
 				obj_Downfall [MainScript.curr_car_id].GetComponent<ParticleSystem> ().enableEmission = true;
 			} else {
 				active[MainScript.curr_car_id] = activate;	
+				obj_Downfall [MainScript.curr_car_id].GetComponent<ParticleSystem> ().enableEmission = activate;
 			}
 
 			Car = MainScript.curr_car;
@@ -78,9 +79,6 @@ public class DownfallController : MonoBehaviour {
 		curr_car [1] = false;
 		curr_car [MainScript.curr_car_id] = true;
 
-		if (Settings.weater == "downfall" && active [MainScript.curr_car_id] && obj_Downfall [MainScript.curr_car_id]) {
-			obj_Downfall [MainScript.curr_car_id].GetComponent<ParticleSystem> ().enableEmission = true;
-		}
 		timer_lenght_bool = false;
 
 		if (obj_Downfall [0]) {
@@ -90,6 +88,10 @@ public class DownfallController : MonoBehaviour {
 		if (obj_Downfall [1]) {
 			obj_Downfall [1].GetComponent<ParticleSystem> ().enableEmission = false;
 			active [1] = false;
+		}
+		if (Settings.weater == "downfall" && obj_Downfall [MainScript.curr_car_id]) {
+			obj_Downfall [MainScript.curr_car_id].GetComponent<ParticleSystem> ().enableEmission = true;
+			active [MainScript.curr_car_id] = true;
 		}
 	}
 

@@ -76,11 +76,12 @@ public class Screenshot : MonoBehaviour {
 
         Watermark.SetActive (true);
 
-        yield return new WaitForSeconds(0.0f);
+        yield return new WaitForEndOfFrame();
         
 		int width = Screen.width;
         int height = Screen.height;
 		
+		Destroy(NewScreenshot);
 		NewScreenshot = new Texture2D(width, height, TextureFormat.RGB24, false);
         NewScreenshot.ReadPixels (new Rect(0, 0, width, height), 0, 0);
 		NewScreenshot.Apply ();

@@ -47,7 +47,7 @@ public class Trailer : MonoBehaviour {
 
 	public void ConnectTrailer(string player_name)
 	{
-		if (GameObject.Find ("PosTrailer")) {
+		if (GameObject.Find (""+player_name+"/body/PosTrailer")) {
 			gameObject.transform.position = GameObject.Find (""+player_name+"/body/PosTrailer").transform.position;
 			gameObject.transform.rotation = GameObject.Find (""+player_name+"/body/PosTrailer").transform.rotation;
 		} else {

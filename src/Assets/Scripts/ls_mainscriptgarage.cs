@@ -750,7 +750,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 		if (sys_window == 56) {
 			temp = "";
 			ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = temp;
-			fontsize=(int)(500/temp.Length);
+			fontsize=(int)(500/Mathf.Max(temp.Length, 1));
 			ui_buy_button.FindChild("Text").GetComponent<Text>().fontSize = fontsize;
 		}
 	}

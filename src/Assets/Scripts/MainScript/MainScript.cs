@@ -323,8 +323,8 @@ public class MainScript : MonoBehaviour
 				else
 				{
 					int spawn_id = Random.Range(0,4);
-					Cars[0].gameObject.transform.position = GameObject.Find("Spawns/Spawn" + spawn_id).transform.position;
-					Cars[0].gameObject.transform.rotation = GameObject.Find("Spawns/Spawn" + spawn_id).transform.rotation;
+					Cars[i].gameObject.transform.position = GameObject.Find("Spawns/Spawn" + spawn_id).transform.position;
+					Cars[i].gameObject.transform.rotation = GameObject.Find("Spawns/Spawn" + spawn_id).transform.rotation;
 				}
 
 				if (type == TypeCar.Car)

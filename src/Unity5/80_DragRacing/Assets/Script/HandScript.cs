@@ -71,9 +71,9 @@ public class HandsGroup : MonoBehaviour
 		}
 		else
 		{
+			car_name[0] = string .Empty+GameObject.Find("MAIN").GetComponent<MainScript>().Cars[0].name;
 			if (GameObject.Find(string .Empty+ car_name[0] + "/body/HandsPoints"))
 			{
-				car_name[0] = string .Empty+GameObject.Find("MAIN").GetComponent<MainScript>().Cars[0].name;
 				save_rot = Hands[0].transform.localScale;
 				Hands[0].transform.parent = GameObject.Find(string .Empty+ car_name[0] + "/body/HandsPoints").transform;
 				Hands[0].transform.localPosition = new Vector3(0, 0, 0);
@@ -85,9 +85,9 @@ public class HandsGroup : MonoBehaviour
 				HandsPoints[0].transform.localRotation = new Quaternion(0, 0, 0, 0);
 				HandsPoints[0].transform.localScale = save_rot;
 			}
+			if (MainScript.curr_count_car == 2) car_name[1] = string .Empty+ GameObject.Find("MAIN").GetComponent<MainScript>().Cars[1].name;
 			if (MainScript.curr_count_car == 2 && GameObject.Find(string .Empty+ car_name[1] + "/body/HandsPoints"))
 			{
-				car_name[1] = string .Empty+ GameObject.Find("MAIN").GetComponent<MainScript>().Cars[1].name;
 				save_rot = Hands[1].transform.localScale;
 				Hands[1].transform.parent = GameObject.Find(string .Empty+ car_name[1] + "/body/HandsPoints").transform;
 				Hands[1].transform.localPosition = new Vector3(0, 0, 0);

@@ -53,7 +53,7 @@ public class FuelBankCollider : MonoBehaviour
 				if (timer >= 0.5f)
 				{
 					timer = 0;
-					coef = FuelTankObj.GetComponent<FuelTank>().tankCapacity / 100;
+					coef = Mathf.Min(FuelTankObj.GetComponent<FuelTank>().tankCapacity / 100, curr_SizeBank);
 					FuelTankObj.GetComponent<FuelTank>().currentFuel += coef;
 					curr_SizeBank -= coef;
 					FuelStatsText.GetComponent<TextMesh>().text = Mathf.RoundToInt(curr_SizeBank) + "/" + Mathf.RoundToInt(SizeBank);
@@ -74,6 +74,11 @@ public class FuelBankCollider : MonoBehaviour
 				name_car = string.Empty;
 				FuelStatsText.GetComponent<TextMesh>().text = string.Empty;
 				FuelStatsParent.SetActive(false);
+				if (start_timer_fuelbank)
+				{
+					start_timer_fuelbank = false;
+					GameObject.Find("MAIN").GetComponent<FuelMain>().Open(0);
+				}
 				AndroidToast.ShowToastNotification(string .Empty + Lang.mess["fueltank_full"]);
 				if (Settings.log)Debug.Log(string.Empty + Lang.mess["fueltank_full"]);
 			}
@@ -89,7 +94,7 @@ public class FuelBankCollider : MonoBehaviour
 					if (timer_fuelbank >= 0.5f)
 					{
 						timer_fuelbank = 0;
-						coef_fuelbank = 0.05f;
+						coef_fuelbank = Mathf.Min(0.05f, curr_SizeBank);
 						GameObject.Find(string.Empty +MainScript.curr_car.name + "/FuelBankPortable/ZoneCharge").GetComponent<FuelBankCollider>().curr_SizeBank += coef_fuelbank;
 						curr_SizeBank -= coef_fuelbank;
 						FuelStatsText.GetComponent<TextMesh>().text = Mathf.RoundToInt(curr_SizeBank) + "/" + Mathf.RoundToInt(SizeBank);
