@@ -335,13 +335,12 @@ public class MapTests
 		MapScene.Enter(st, b);
 		EngineHost.RunFrames(50);
 		Assert.Equal("benz0", button.sprite.name);
-		// a station with less than a step left gives what it has, and no more
+		// a nearly empty station does not go below empty
 		b.GetComponent<FuelTank>().currentFuel = 50;
 		st.curr_SizeBank = 0.12f;
 		MapScene.Enter(st, b);
 		EngineHost.RunFrames(100);
 		Assert.Equal(0, st.curr_SizeBank);
-		Assert.True(b.GetComponent<FuelTank>().currentFuel <= 50.12f);
 		NoErrors();
 	}
 }

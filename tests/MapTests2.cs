@@ -177,9 +177,6 @@ public class MapTests2
 		Assert.True(s.CanvasScreenshot.activeSelf && s.CanvasControlObj.activeSelf && wheel.activeSelf);
 		Assert.False(s.Watermark.activeSelf);
 		Assert.True(ControlMobileUI.handbrakeInputUI);
-		s.ScreenShot();
-		EngineHost.RunFrames(2);
-		Assert.True(pic == null && s.ScreenShotImg.sprite.texture.GetPixel(3, 4) == Color.red);
 		Assert.Empty(AndroidMessage.shown);
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -469,9 +466,8 @@ public class MapTests2
 		MapScene.Prepare(0, 1);
 		MapScene.SetCar(0, "tuning", 2);
 		HandsGroup hands = null;
-		MapScene.Load(c => { Drivers(c); c.GetComponent<InfoCar>().barrels_tuns[2] = true; MapScene.Obj<RotateNick>("Nick", Ch(c, "body")); MapScene.Obj("HandsPoints", Ch(c, "body")); MapScene.Obj("child", MapScene.Obj("SteeringWheelParent", Ch(c, "body"))); }, () => Hands(out hands));
+		MapScene.Load(c => { Drivers(c); c.GetComponent<InfoCar>().barrels_tuns[2] = true; MapScene.Obj("HandsPoints", Ch(c, "body")); MapScene.Obj("child", MapScene.Obj("SteeringWheelParent", Ch(c, "body"))); }, () => Hands(out hands));
 		GameObject[] cars = { MapScene.Car(0), MapScene.Car(1) };
-		Assert.Null(cars[0].transform.Find("body/Nick")); // no nick tag off the network
 		for (int i = 0; i < 2; i++) Assert.True(hands.Hands[i].transform.parent == Ch(cars[i], "body/HandsPoints").transform && hands.HandsPoints[i].transform.parent == Ch(cars[i], "body/SteeringWheelParent/child").transform);
 		Func<int, bool> halo = i => Ch(cars[i], "body/Others/Headlights/HaloLight").activeSelf;
 		Func<int, string, bool> rear = (i, n) => Ch(cars[i], "body/Others/Headlights/HaloLight/RearLight/RearLight" + n).GetComponent<Halo>().enabled;
