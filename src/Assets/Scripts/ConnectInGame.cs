@@ -7,7 +7,6 @@ public class ConnectInGame : Photon.MonoBehaviour {
 	public GameObject ReconectWindows;
 	int count_connect = 0;
 	bool one_connect = true;
-	private static System.Collections.Generic.Dictionary<string, int> pe;
 	public static string network_state = null;
 	public virtual void Awake(){
 	}

@@ -7,18 +7,17 @@ public class HandsGroup : MonoBehaviour
 	public static GameObject[] Character3D = new GameObject[2];
 	string[] car_name = new string[2];
 	Vector3 save_rot;
-	static System.Collections.Generic.Dictionary<string, int> od;
 
 	public void LoadHand(int camera_i)
 	{
 		if (Character3D[0] == null)
 		{
-			car_name[0] = string .Empty+GameObject.Find("MAIN").GetComponent<MainScript>().Cars[0].name;
-			Character3D[0] = GameObject.Find(string .Empty+ car_name[0] + "/body/Others/Drivers");
+			car_name[0] = string.Empty+GameObject.Find("MAIN").GetComponent<MainScript>().Cars[0].name;
+			Character3D[0] = GameObject.Find(string.Empty+ car_name[0] + "/body/Others/Drivers");
 			if (MainScript.curr_count_car == 2)
 			{
-				car_name[1] = string .Empty+GameObject.Find("MAIN").GetComponent<MainScript>().Cars[1].name;
-				Character3D[1] = GameObject.Find(string .Empty+ car_name[1] + "/body/Others/Drivers");
+				car_name[1] = string.Empty+GameObject.Find("MAIN").GetComponent<MainScript>().Cars[1].name;
+				Character3D[1] = GameObject.Find(string.Empty+ car_name[1] + "/body/Others/Drivers");
 			}
 		}
 
@@ -71,30 +70,30 @@ public class HandsGroup : MonoBehaviour
 		}
 		else
 		{
-			car_name[0] = string .Empty+GameObject.Find("MAIN").GetComponent<MainScript>().Cars[0].name;
-			if (GameObject.Find(string .Empty+ car_name[0] + "/body/HandsPoints"))
+			car_name[0] = string.Empty+GameObject.Find("MAIN").GetComponent<MainScript>().Cars[0].name;
+			if (GameObject.Find(string.Empty+ car_name[0] + "/body/HandsPoints"))
 			{
 				save_rot = Hands[0].transform.localScale;
-				Hands[0].transform.parent = GameObject.Find(string .Empty+ car_name[0] + "/body/HandsPoints").transform;
+				Hands[0].transform.parent = GameObject.Find(string.Empty+ car_name[0] + "/body/HandsPoints").transform;
 				Hands[0].transform.localPosition = new Vector3(0, 0, 0);
 				Hands[0].transform.localRotation = new Quaternion(0, 0, 0, 0);
 				Hands[0].transform.localScale = save_rot;
 				save_rot = HandsPoints[0].transform.localScale;
-				HandsPoints[0].transform.parent = GameObject.Find(string .Empty+ car_name[0] + "/body/SteeringWheelParent/child").transform;
+				HandsPoints[0].transform.parent = GameObject.Find(string.Empty+ car_name[0] + "/body/SteeringWheelParent/child").transform;
 				HandsPoints[0].transform.localPosition = new Vector3(0, 0, 0);
 				HandsPoints[0].transform.localRotation = new Quaternion(0, 0, 0, 0);
 				HandsPoints[0].transform.localScale = save_rot;
 			}
-			if (MainScript.curr_count_car == 2) car_name[1] = string .Empty+ GameObject.Find("MAIN").GetComponent<MainScript>().Cars[1].name;
-			if (MainScript.curr_count_car == 2 && GameObject.Find(string .Empty+ car_name[1] + "/body/HandsPoints"))
+			if (MainScript.curr_count_car == 2) car_name[1] = string.Empty+ GameObject.Find("MAIN").GetComponent<MainScript>().Cars[1].name;
+			if (MainScript.curr_count_car == 2 && GameObject.Find(string.Empty+ car_name[1] + "/body/HandsPoints"))
 			{
 				save_rot = Hands[1].transform.localScale;
-				Hands[1].transform.parent = GameObject.Find(string .Empty+ car_name[1] + "/body/HandsPoints").transform;
+				Hands[1].transform.parent = GameObject.Find(string.Empty+ car_name[1] + "/body/HandsPoints").transform;
 				Hands[1].transform.localPosition = new Vector3(0, 0, 0);
 				Hands[1].transform.localRotation = new Quaternion(0, 0, 0, 0);
 				Hands[1].transform.localScale = save_rot;
 				save_rot = HandsPoints[1].transform.localScale;
-				HandsPoints[1].transform.parent = GameObject.Find(string .Empty+ car_name[1] + "/body/SteeringWheelParent/child").transform;
+				HandsPoints[1].transform.parent = GameObject.Find(string.Empty+ car_name[1] + "/body/SteeringWheelParent/child").transform;
 				HandsPoints[1].transform.localPosition = new Vector3(0, 0, 0);
 				HandsPoints[1].transform.localRotation = new Quaternion(0, 0, 0, 0);
 				HandsPoints[1].transform.localScale = save_rot;

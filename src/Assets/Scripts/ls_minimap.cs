@@ -17,7 +17,6 @@ public class ls_minimap : MonoBehaviour
 	
 	float a;
 
-	private static Dictionary<string, int> pr;
 	
 	public void Start()
 	{

@@ -66,7 +66,6 @@ public class InfoCar : MonoBehaviour {
 		}
 	}
 	
-	static Dictionary <string, int> oe;
 	void Update(){
 	}
 }

@@ -40,7 +40,7 @@ public class FuelArrow : MonoBehaviour
 			else
 			{
 				curr_name_car = MainScript.curr_car.name;
-				FuelTankScript = GameObject.Find(string .Empty+ MainScript.curr_car.name + "/FuelTank").GetComponent<FuelTank>();
+				FuelTankScript = GameObject.Find(string.Empty+ MainScript.curr_car.name + "/FuelTank").GetComponent<FuelTank>();
 			}
 		}
 	}

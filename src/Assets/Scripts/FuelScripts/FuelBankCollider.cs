@@ -79,7 +79,7 @@ public class FuelBankCollider : MonoBehaviour
 					start_timer_fuelbank = false;
 					GameObject.Find("MAIN").GetComponent<FuelMain>().Open(0);
 				}
-				AndroidToast.ShowToastNotification(string .Empty + Lang.mess["fueltank_full"]);
+				AndroidToast.ShowToastNotification(string.Empty + Lang.mess["fueltank_full"]);
 				if (Settings.log)Debug.Log(string.Empty + Lang.mess["fueltank_full"]);
 			}
 
@@ -125,12 +125,12 @@ public class FuelBankCollider : MonoBehaviour
 				name_car = MainScript.curr_car.name;
 				FuelTankObj = MainScript.curr_car;
 				FuelTankObj.GetComponent<FuelTank>().FuelBackCollider = gameObject;
-				if (GameObject.Find(string .Empty+MainScript.curr_car.name + "/FuelBankPortable"))
+				if (GameObject.Find(string.Empty+MainScript.curr_car.name + "/FuelBankPortable"))
 				{
 					start_timer_fuelbank = true;
 					GameObject.Find("MAIN").GetComponent<FuelMain>().Open(1);
 				}
-				AndroidToast.ShowToastNotification(string .Empty + Lang.mess["fueltank_progress"]);
+				AndroidToast.ShowToastNotification(string.Empty + Lang.mess["fueltank_progress"]);
 				if (Settings.log)Debug.Log(string.Empty + Lang.mess["fueltank_progress"]);
 				fuel_show_ads = (FuelTankObj.GetComponent<FuelTank>().tankCapacity - FuelTankObj.GetComponent<FuelTank>().currentFuel) / 2;
 				fuel_show_ads += FuelTankObj.GetComponent<FuelTank>().currentFuel;
@@ -148,7 +148,7 @@ public class FuelBankCollider : MonoBehaviour
 		if (coll.name == "Collider" && coll.transform.parent.parent.tag == "Car" && coll.transform.parent.parent.name == name_car)
 		{
 			show_ads = false;
-			if (GameObject.Find(string .Empty+MainScript.curr_car.name + "/FuelBankPortable"))
+			if (GameObject.Find(string.Empty+MainScript.curr_car.name + "/FuelBankPortable"))
 			{
 				start_timer_fuelbank = false;
 				GameObject.Find("MAIN").GetComponent<FuelMain>().Open(0);

@@ -20,12 +20,12 @@ public class FuelMain : MonoBehaviour
 		if (open)
 		{
 			GameObject.Find("FuelOpenButton").GetComponent<Button>().image.sprite = Benz[1];
-			GameObject.Find(string .Empty+MainScript.curr_car.name + "/FuelBankPortable").GetComponent<FuelBankPortable>().Active(true);
+			GameObject.Find(string.Empty+MainScript.curr_car.name + "/FuelBankPortable").GetComponent<FuelBankPortable>().Active(true);
 		}
 		else
 		{
 			GameObject.Find("FuelOpenButton").GetComponent<Button>().image.sprite = Benz[0];
-			GameObject.Find(string .Empty+MainScript.curr_car.name + "/FuelBankPortable").GetComponent<FuelBankPortable>().Active(false);
+			GameObject.Find(string.Empty+MainScript.curr_car.name + "/FuelBankPortable").GetComponent<FuelBankPortable>().Active(false);
 		}
 		
 	}

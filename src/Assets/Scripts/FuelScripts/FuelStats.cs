@@ -11,7 +11,7 @@ public class FuelStats : MonoBehaviour
 
 	public void ChangeNick(string nickname)
 	{
-		gameObject.GetComponentInChildren<TextMesh>().text = string .Empty+ nickname;
+		gameObject.GetComponentInChildren<TextMesh>().text = string.Empty+ nickname;
 	}
 	
 	void FixedUpdate()

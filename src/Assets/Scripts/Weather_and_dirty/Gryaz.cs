@@ -27,7 +27,7 @@ public class Gryaz : MonoBehaviour
 		if (coll.transform.name == "Collider" && coll.transform.parent.parent.tag == "Car")
 		{
 			if(_StateDownfall != StateDownfall.None && Settings.weater != "sun")GameObject.Find("MAIN").GetComponent<DownfallController> ().Enable (true, (int)_StateDownfall);
-			GameObject.Find(string .Empty+ coll.transform.parent.parent.name + "/body/Others").GetComponent<GryazCar>().Enable(_StateTypeGryaz);
+			GameObject.Find(string.Empty+ coll.transform.parent.parent.name + "/body/Others").GetComponent<GryazCar>().Enable(_StateTypeGryaz);
 		}
 	}
 
@@ -36,7 +36,7 @@ public class Gryaz : MonoBehaviour
 		if (coll.transform.name == "Collider" && coll.transform.parent.parent.tag == "Car")
 		{
 			if(_StateDownfall != StateDownfall.None && Settings.weater != "sun")GameObject.Find("MAIN").GetComponent<DownfallController> ().Enable (false, (int)GameObject.Find("MAIN").GetComponent<DownfallController> ()._StateDefault);
-			GameObject.Find(string .Empty+ coll.transform.parent.parent.name+ "/body/Others").GetComponent<GryazCar>().Disable();
+			GameObject.Find(string.Empty+ coll.transform.parent.parent.name+ "/body/Others").GetComponent<GryazCar>().Disable();
 		}
 	}
 }
