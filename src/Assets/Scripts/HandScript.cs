@@ -6,7 +6,7 @@ public class HandsGroup : MonoBehaviour
 	public GameObject[] HandsPoints = new GameObject[2];
 	public static GameObject[] Character3D = new GameObject[2];
 	string[] car_name = new string[2];
-	Vector3 save_rot;
+	Vector3 save_scale;
 
 	public void LoadHand(int camera_i)
 	{
@@ -73,30 +73,30 @@ public class HandsGroup : MonoBehaviour
 			car_name[0] = string.Empty+GameObject.Find("MAIN").GetComponent<MainScript>().Cars[0].name;
 			if (GameObject.Find(string.Empty+ car_name[0] + "/body/HandsPoints"))
 			{
-				save_rot = Hands[0].transform.localScale;
+				save_scale = Hands[0].transform.localScale;
 				Hands[0].transform.parent = GameObject.Find(string.Empty+ car_name[0] + "/body/HandsPoints").transform;
 				Hands[0].transform.localPosition = new Vector3(0, 0, 0);
 				Hands[0].transform.localRotation = new Quaternion(0, 0, 0, 0);
-				Hands[0].transform.localScale = save_rot;
-				save_rot = HandsPoints[0].transform.localScale;
+				Hands[0].transform.localScale = save_scale;
+				save_scale = HandsPoints[0].transform.localScale;
 				HandsPoints[0].transform.parent = GameObject.Find(string.Empty+ car_name[0] + "/body/SteeringWheelParent/child").transform;
 				HandsPoints[0].transform.localPosition = new Vector3(0, 0, 0);
 				HandsPoints[0].transform.localRotation = new Quaternion(0, 0, 0, 0);
-				HandsPoints[0].transform.localScale = save_rot;
+				HandsPoints[0].transform.localScale = save_scale;
 			}
 			if (MainScript.curr_count_car == 2) car_name[1] = string.Empty+ GameObject.Find("MAIN").GetComponent<MainScript>().Cars[1].name;
 			if (MainScript.curr_count_car == 2 && GameObject.Find(string.Empty+ car_name[1] + "/body/HandsPoints"))
 			{
-				save_rot = Hands[1].transform.localScale;
+				save_scale = Hands[1].transform.localScale;
 				Hands[1].transform.parent = GameObject.Find(string.Empty+ car_name[1] + "/body/HandsPoints").transform;
 				Hands[1].transform.localPosition = new Vector3(0, 0, 0);
 				Hands[1].transform.localRotation = new Quaternion(0, 0, 0, 0);
-				Hands[1].transform.localScale = save_rot;
-				save_rot = HandsPoints[1].transform.localScale;
+				Hands[1].transform.localScale = save_scale;
+				save_scale = HandsPoints[1].transform.localScale;
 				HandsPoints[1].transform.parent = GameObject.Find(string.Empty+ car_name[1] + "/body/SteeringWheelParent/child").transform;
 				HandsPoints[1].transform.localPosition = new Vector3(0, 0, 0);
 				HandsPoints[1].transform.localRotation = new Quaternion(0, 0, 0, 0);
-				HandsPoints[1].transform.localScale = save_rot;
+				HandsPoints[1].transform.localScale = save_scale;
 			}
 		}
 	}

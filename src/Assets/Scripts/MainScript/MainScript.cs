@@ -29,7 +29,7 @@ public class MainScript : MonoBehaviour
     public CarsAll[] CarsPrefab;
     public GameObject[] Wheels;
     public GameObject[] WheelsTruck;
-	private Vector3 save_rot_wheel;
+	private Vector3 save_scale_wheel;
 	public static JSONObject jsonCars;
     public static JSONObject jsonCarsPay;
     public static JSONObject jsonSettings;
@@ -122,15 +122,15 @@ public class MainScript : MonoBehaviour
 				}
 
 				GameObject temporary = (GameObject) ob;
-				save_rot_wheel = temporary.transform.localScale;
+				save_scale_wheel = temporary.transform.localScale;
 				temporary.transform.parent = GameObject.Find(car_name + "/Wheels/" + GameObject.Find(car_name + "/Wheels").transform.GetChild(i).name + "/mirror").transform;
 				temporary.transform.localPosition = new Vector3(0,0,0);
 
 				if (i % 2 == 0) temporary.transform.localRotation = new Quaternion(0, 180, 0, 0);
                 else temporary.transform.localRotation = Quaternion.identity;
 
-				temporary.transform.localScale = save_rot_wheel;
-				temporary.transform.parent.parent.GetComponent<WheelCollider>().radius *= save_rot_wheel.x;
+				temporary.transform.localScale = save_scale_wheel;
+				temporary.transform.parent.parent.GetComponent<WheelCollider>().radius *= save_scale_wheel.x;
 			}
 
 			// Запаска
@@ -159,12 +159,12 @@ public class MainScript : MonoBehaviour
 	{
 		Object ob = Instantiate(Wheels[int.Parse(jsonCars["cars"]["" + curr_id_car]["wheel"].ToString().Replace("\"", ""))]);
 		GameObject temporary = (GameObject) ob;
-		save_rot_wheel = temporary.transform.localScale;
+		save_scale_wheel = temporary.transform.localScale;
 		temporary.transform.parent = GameObject.Find(car_name + "/body/tuning/"+dir).transform;
 		temporary.transform.localPosition = new Vector3(0,0,0);
 					
 		temporary.transform.localRotation = Quaternion.identity;
-		temporary.transform.localScale = save_rot_wheel;
+		temporary.transform.localScale = save_scale_wheel;
 	}
 
 	// Установка тюнинга
