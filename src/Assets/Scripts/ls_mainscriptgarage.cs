@@ -137,15 +137,15 @@ public class ls_mainscriptgarage : MonoBehaviour {
 		{
 			string temp=string.Empty;
 			string temp2=string.Empty;
-			string count=PlayerPrefs.GetString("ls_whsbuy");
-			for(int i=0; i<count.Length; i++)
+			string bought=PlayerPrefs.GetString("ls_whsbuy");
+			for(int i=0; i<bought.Length; i++)
 			{
 				if((i+1)%20==0)
 				{
 					temp="0";
 				}else
 				{
-					temp=count.Substring(i,1);
+					temp=bought.Substring(i,1);
 				}
 				temp2=temp2+temp;
 			}	
@@ -305,11 +305,11 @@ public class ls_mainscriptgarage : MonoBehaviour {
 		}
 
 		if (sys_window == 52) {
-			string count=PlayerPrefs.GetString("ls_whsbuy").Substring(IDcar*20,20);
-			for(int i=0; i<count.Length; i++)
+			string bought=PlayerPrefs.GetString("ls_whsbuy").Substring(IDcar*20,20);
+			for(int i=0; i<bought.Length; i++)
 			{		
 				if(car_wheel==i){
-					ObscuredInt a=int.Parse(count.Substring(i,1));
+					ObscuredInt a=int.Parse(bought.Substring(i,1));
 					ObscuredInt tempcost=0;
 					if(car_wheel!=19){
 					tempcost=(int)((CarS[IDcar].cost_score/100)*(((int)car_wheel*8)+20)*CostP);
@@ -348,17 +348,17 @@ public class ls_mainscriptgarage : MonoBehaviour {
 		}
 
 		if (sys_window == 53) {
-			ObscuredInt a=int.Parse(jsonCars["cars"][IDcar]["height"].ToString().Replace("\"", string.Empty));
-			ObscuredInt b=int.Parse(jsonSettings["settings"]["save"]["money"].ToString().Replace("\"", string.Empty));
-			ObscuredInt c=0; //cost transaction
+			ObscuredInt beheight=int.Parse(jsonCars["cars"][IDcar]["height"].ToString().Replace("\"", string.Empty));
+			ObscuredInt money=int.Parse(jsonSettings["settings"]["save"]["money"].ToString().Replace("\"", string.Empty));
+			ObscuredInt tempcost=0; //cost transaction
 			
-			c=(int)(Mathf.Abs((float) car_height-a)*18*((int)CarS[IDcar].cost_score/100)*CostP);
+			tempcost=(int)(Mathf.Abs((float) car_height-beheight)*18*((int)CarS[IDcar].cost_score/100)*CostP);
 			
-			if((int)b>=(int)c){
+			if((int)money>=(int)tempcost){
 				Admob();
-				Summa=Summa+c;
+				Summa=Summa+tempcost;
 				sound_apply.Play();
-				jsonSettings["settings"]["save"].SetField("money",((int)b-(int)c).ToString());
+				jsonSettings["settings"]["save"].SetField("money",((int)money-(int)tempcost).ToString());
 				jsonCars["cars"][IDcar.ToString()].SetField("height",car_height.ToString());
 				PlayerPrefs.SetString ("Cars", jsonCars.Print (false));
 				PlayerPrefs.SetString ("Settings", jsonSettings.Print (false)); 
@@ -434,11 +434,11 @@ public class ls_mainscriptgarage : MonoBehaviour {
 		}
 
 		if (sys_window == 57) {
-			string count=PlayerPrefs.GetString("ls_beepbuy").Substring(IDcar*20,20);
-			for(int i=0; i<count.Length; i++)
+			string bought=PlayerPrefs.GetString("ls_beepbuy").Substring(IDcar*20,20);
+			for(int i=0; i<bought.Length; i++)
 			{		
 				if(car_beep==i){
-					ObscuredInt a=int.Parse(count.Substring(i,1));
+					ObscuredInt a=int.Parse(bought.Substring(i,1));
 					ObscuredInt tempcost=0;
 				
 						tempcost=(int)((CarS[IDcar].cost_score/100)*(((int)car_beep*8)+20)*CostP);
@@ -477,8 +477,8 @@ public class ls_mainscriptgarage : MonoBehaviour {
 	public void BeepPlay(){
 			string txt=string.Empty;
 
-			string count=PlayerPrefs.GetString("ls_beepbuy").Substring(IDcar*20,20);
-			ObscuredInt a=int.Parse(count.Substring(car_beep,1));
+			string bought=PlayerPrefs.GetString("ls_beepbuy").Substring(IDcar*20,20);
+			ObscuredInt a=int.Parse(bought.Substring(car_beep,1));
 
 			if(a==1)
 			{
@@ -489,13 +489,13 @@ public class ls_mainscriptgarage : MonoBehaviour {
 					ui_buy_button.GetComponent<Button>().interactable=false;					
 					txt=""+Lang.mess["ls_be_set"];
 					ui_buy_button.FindChild("Text").GetComponent<Text>().text = txt;
-					ObscuredInt fontsize=(int)(500/txt.Length);
+					ObscuredInt fontsize=500/txt.Length;
 					ui_buy_button.FindChild("Text").GetComponent<Text>().fontSize = fontsize;
 				}else{
 					txt=""+Lang.mess["ls_set"];
 					ui_buy_button.FindChild("Text").GetComponent<Text>().text = txt;
 					ui_buy_button.GetComponent<Button>().interactable=true;
-					ObscuredInt fontsize=(int)(500/txt.Length);
+					ObscuredInt fontsize=500/txt.Length;
 					ui_buy_button.FindChild("Text").GetComponent<Text>().fontSize = fontsize;
 				}
 			
@@ -511,7 +511,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 			txt=""+Lang.mess["ls_buy"];
 			ui_buy_button.FindChild("Text").GetComponent<Text>().text = txt;
 			ui_buy_button.GetComponent<Button>().interactable=true;
-			ObscuredInt fontsize=(int)(500/txt.Length);
+			ObscuredInt fontsize=500/txt.Length;
 			ui_buy_button.FindChild("Text").GetComponent<Text>().fontSize = fontsize;
 			
 			}
@@ -714,7 +714,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 
 		ui_textbuycar.gameObject.SetActive (!buycar);
 		ui_cost_back.gameObject.SetActive (!buycar);
-		ObscuredInt fontsize=(int)(500/temp.Length);
+		ObscuredInt fontsize=500/temp.Length;
 		ui_buy_button.FindChild("Text").GetComponent<Text>().fontSize = fontsize;
 
 		ui_lock.gameObject.SetActive (!buycar);
@@ -750,7 +750,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 		if (sys_window == 56) {
 			temp = "";
 			ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = temp;
-			fontsize=(int)(500/Mathf.Max(temp.Length, 1));
+			fontsize=500/Mathf.Max(temp.Length, 1);
 			ui_buy_button.FindChild("Text").GetComponent<Text>().fontSize = fontsize;
 		}
 	}
@@ -849,26 +849,26 @@ public class ls_mainscriptgarage : MonoBehaviour {
 			tempcost=(int)((CarS[IDcar].cost_score/100)*(((int)car_beep*8)+20)*CostP);
 			
 			string tempbuy= PlayerPrefs.GetString("ls_beepbuy");
-			string count=tempbuy.Substring(IDcar*20,20);
+			string bought=tempbuy.Substring(IDcar*20,20);
 			ObscuredInt money=int.Parse(jsonSettings["settings"]["save"]["money"].ToString().Replace("\"", string.Empty));
 				if(money>=tempcost){
 					Summa=Summa+tempcost;
 					jsonSettings["settings"]["save"].SetField("money",((int)money-tempcost).ToString());
 				
 					//////////////////////Parts
-					string check1=tempbuy.Substring(0, IDcar*20);
-					string check3=tempbuy.Substring(IDcar*20+20);
+					string before=tempbuy.Substring(0, IDcar*20);
+					string after=tempbuy.Substring(IDcar*20+20);
 					string temp=string.Empty;
-					for(int i=0;i<count.Length;i++)
+					for(int i=0;i<bought.Length;i++)
 					{
 						
 						if(i==(int)car_beep){
 							temp=temp+"1";
 						}else{
-							temp=temp+count.Substring(i,1);
+							temp=temp+bought.Substring(i,1);
 						}
 					}											
-					PlayerPrefs.SetString("ls_beepbuy",check1+temp+check3);
+					PlayerPrefs.SetString("ls_beepbuy",before+temp+after);
 					
 					
 					jsonCars["cars"][IDcar.ToString()].SetField ("beep", car_beep.ToString ());
@@ -890,7 +890,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 			ui_buy_button.GetComponent<Button>().interactable=false;					
 			txt=""+Lang.mess["ls_be_set"];
 			ui_buy_button.FindChild("Text").GetComponent<Text>().text = txt;
-			ObscuredInt fontsize=(int)(500/txt.Length);
+			ObscuredInt fontsize=500/txt.Length;
 			ui_buy_button.FindChild("Text").GetComponent<Text>().fontSize = fontsize;
 			
 			UpdateCar ();
@@ -914,7 +914,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 			tempcost=(int)((CarS[IDcar].cost_score/100)*10*CostP*65);
 			}
 				string tempbuy= PlayerPrefs.GetString("ls_whsbuy");
-			string count=tempbuy.Substring(IDcar*20,20);
+			string bought=tempbuy.Substring(IDcar*20,20);
 			ObscuredInt whcur=int.Parse(jsonCars["cars"][IDcar]["wheel"].ToString().Replace("\"", string.Empty));
 			ObscuredInt money=int.Parse(jsonSettings["settings"]["save"]["money"].ToString().Replace("\"", string.Empty));
 				if(money>=tempcost){
@@ -922,19 +922,19 @@ public class ls_mainscriptgarage : MonoBehaviour {
 					jsonSettings["settings"]["save"].SetField("money",((int)money-tempcost).ToString());
 		
 		//////////////////////Parts
-					string check1=tempbuy.Substring(0, IDcar*20);
-					string check3=tempbuy.Substring(IDcar*20+20);
+					string before=tempbuy.Substring(0, IDcar*20);
+					string after=tempbuy.Substring(IDcar*20+20);
 					string temp=string.Empty;
-					for(int i=0;i<count.Length;i++)
+					for(int i=0;i<bought.Length;i++)
 					{
 						
 						if(i==(int)car_wheel){
 							temp=temp+"1";
 						}else{
-							temp=temp+count.Substring(i,1);
+							temp=temp+bought.Substring(i,1);
 						}
 					}											
-					PlayerPrefs.SetString("ls_whsbuy",check1+temp+check3);
+					PlayerPrefs.SetString("ls_whsbuy",before+temp+after);
 					
 					if(car_wheel==19){
 						Achievements.Unlock ("ACHIEVEMENT_ID_6");
@@ -1241,7 +1241,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 						string txt=string.Empty;
 						txt = "" + Lang.mess ["ls_upgrade"];
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-						ObscuredInt fontsize = (int)(500 / txt.Length);
+						ObscuredInt fontsize = 500 / txt.Length;
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 		}
 
@@ -1249,7 +1249,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 						string txt=string.Empty;
 						txt = "" + Lang.mess ["ls_max"];
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-						ObscuredInt fontsize = (int)(500 / txt.Length);
+						ObscuredInt fontsize = 500 / txt.Length;
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 		}
 
@@ -1257,7 +1257,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 			string txt=string.Empty;
 						txt = "" + Lang.mess ["ls_buy"];
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-						ObscuredInt fontsize = (int)(500 / txt.Length);
+						ObscuredInt fontsize = 500 / txt.Length;
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 		}
 	
@@ -1280,14 +1280,14 @@ public class ls_mainscriptgarage : MonoBehaviour {
 					string txt=string.Empty;
 					txt = "" + Lang.mess ["ls_upgrade"];
 					ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-					ObscuredInt fontsize = (int)(500 / txt.Length);
+					ObscuredInt fontsize = 500 / txt.Length;
 					ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 
 			}else{
 					string txt=string.Empty;
 					txt = "" + Lang.mess ["ls_max"];
 					ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-					ObscuredInt fontsize = (int)(500 / txt.Length);
+					ObscuredInt fontsize = 500 / txt.Length;
 					ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 			}
 		}	
@@ -1322,7 +1322,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 			string txt=string.Empty;
 						txt = "" + Lang.mess ["ls_set"];
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-						ObscuredInt fontsize = (int)(500 / txt.Length);
+						ObscuredInt fontsize = 500 / txt.Length;
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 			
 			}
@@ -1333,7 +1333,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 				string txt=string.Empty;
 				txt = "" + Lang.mess ["ls_be_set"];
 				ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-				ObscuredInt fontsize = (int)(500 / txt.Length);
+				ObscuredInt fontsize = 500 / txt.Length;
 				ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 						ui_buy_button.GetComponent<Button>().interactable=false;
 			}else{
@@ -1348,7 +1348,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 				string txt=string.Empty;
 						txt = "" + Lang.mess ["ls_buy"];
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-						ObscuredInt fontsize=(int)(80/(txt.Length/6));
+						ObscuredInt fontsize=80/(txt.Length/6);
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 			}else{
 				ui_lock.gameObject.SetActive(true);
@@ -1395,15 +1395,15 @@ public class ls_mainscriptgarage : MonoBehaviour {
 								ui_arrow_right.GetComponent<Button>().interactable=true;
 						}
 
-			string count=PlayerPrefs.GetString("ls_whsbuy").Substring(IDcar*20,20);
+			string bought=PlayerPrefs.GetString("ls_whsbuy").Substring(IDcar*20,20);
 			ObscuredInt whcur=int.Parse(jsonCars["cars"][IDcar]["wheel"].ToString().Replace("\"", string.Empty));
-			for(int i=0; i<count.Length; i++)
+			for(int i=0; i<bought.Length; i++)
 			{
 				
 				if(car_wheel==i){
 
 					
-					ObscuredInt a=int.Parse(count.Substring(i,1));
+					ObscuredInt a=int.Parse(bought.Substring(i,1));
 					ObscuredInt tempcost=0;
 					if(car_wheel!=19){
 					tempcost=(int)((CarS[IDcar].cost_score/100)*(((int)car_wheel*8)+20)*CostP);
@@ -1422,7 +1422,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 						string txt=string.Empty;
 						txt = "" + Lang.mess ["ls_buy"];
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-						ObscuredInt fontsize = (int)(500 / txt.Length);
+						ObscuredInt fontsize = 500 / txt.Length;
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 
 					
@@ -1434,7 +1434,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 						string txt=string.Empty;
 						txt = "" + Lang.mess ["ls_be_set"];
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-						ObscuredInt fontsize = (int)(500 / txt.Length);
+						ObscuredInt fontsize = 500 / txt.Length;
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 							ui_buy_button.GetComponent<Button>().interactable=false;
 						
@@ -1448,7 +1448,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 						string txt=string.Empty;
 						txt = "" + Lang.mess ["ls_set"];
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-						ObscuredInt fontsize = (int)(500 / txt.Length);
+						ObscuredInt fontsize = 500 / txt.Length;
 						ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 					ui_buy_button.GetComponent<Button>().interactable=true;
 					
@@ -1477,7 +1477,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 							string txt=string.Empty;
 							txt = "" + Lang.mess ["ls_change"];
 							ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-							ObscuredInt fontsize = (int)(500 / txt.Length);
+							ObscuredInt fontsize = 500 / txt.Length;
 							ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 
 			}else{
@@ -1485,7 +1485,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 								string txt=string.Empty;
 								txt = "" + Lang.mess ["ls_non_change"];
 								ui_buy_button.FindChild ("Text").GetComponent<Text> ().text = txt;
-								ObscuredInt fontsize = (int)(500 / txt.Length);
+								ObscuredInt fontsize = 500 / txt.Length;
 								ui_buy_button.FindChild ("Text").GetComponent<Text> ().fontSize = fontsize;
 						ui_textbuycar.gameObject.SetActive(false);
 					ui_cost_back.gameObject.SetActive(false);
@@ -1528,7 +1528,7 @@ public class ls_mainscriptgarage : MonoBehaviour {
 		
 
 		cur_body.localPosition = new Vector3 (0, ((float)car_height / 40) + (height_edit * 3), 0);
-		cur_car.position = new Vector3 (cur_car.position.x, (float)height_edit, cur_car.position.z);
+		cur_car.position = new Vector3 (cur_car.position.x, height_edit, cur_car.position.z);
 		
 		
 		
@@ -1714,8 +1714,8 @@ public class ls_mainscriptgarage : MonoBehaviour {
 	void Admob(){
 	
 		if(!AdShow){
-		int count=UnityEngine.Random.Range(0,4);
-		if(count==2){
+		int chance=UnityEngine.Random.Range(0,4);
+		if(chance==2){
 		ShowAdMob();
 		AdShow = true;
 		}
