@@ -87,20 +87,19 @@ public class ControllerMP : MonoBehaviour {
 				} else {
 					_scr_wheel = (GameObject)Instantiate (Wheels [id_wheel]);
 				}
-				Object scr = _scr_wheel;
-							scale = ((GameObject)scr).transform.localScale;
+							scale = ((GameObject)_scr_wheel).transform.localScale;
 				if (gameObject.transform.FindChild ("Wheels/" + gameObject.transform.FindChild ("Wheels/").transform.GetChild (i).name + "/most")) {
 					Destroy (gameObject.transform.FindChild ("Wheels/" + gameObject.transform.FindChild ("Wheels/").transform.GetChild (i).name + "/most").gameObject);
 				}
-				((GameObject)scr).transform.parent = gameObject.transform.FindChild ("Wheels/" + gameObject.transform.FindChild ("Wheels/").transform.GetChild (i).name + "/mirror").transform;
-				((GameObject)scr).transform.localPosition = new Vector3 (0, 0, 0);
+				((GameObject)_scr_wheel).transform.parent = gameObject.transform.FindChild ("Wheels/" + gameObject.transform.FindChild ("Wheels/").transform.GetChild (i).name + "/mirror").transform;
+				((GameObject)_scr_wheel).transform.localPosition = new Vector3 (0, 0, 0);
 				if (i % 2 == 0) {
-					((GameObject)scr).transform.localRotation = new Quaternion (0, 180, 0, 0);
+					((GameObject)_scr_wheel).transform.localRotation = new Quaternion (0, 180, 0, 0);
 				} else {
-					((GameObject)scr).transform.localRotation = Quaternion.identity;
+					((GameObject)_scr_wheel).transform.localRotation = Quaternion.identity;
 				}
-				((GameObject)scr).transform.localScale = scale;
-				((GameObject)scr).transform.parent.parent.GetComponent<WheelCollider> ().radius = ((GameObject)scr).transform.parent.parent.GetComponent<WheelCollider> ().radius * scale.x;
+				((GameObject)_scr_wheel).transform.localScale = scale;
+				((GameObject)_scr_wheel).transform.parent.parent.GetComponent<WheelCollider> ().radius = ((GameObject)_scr_wheel).transform.parent.parent.GetComponent<WheelCollider> ().radius * scale.x;
 			}
 			if (gameObject.transform.Find ("body/tuning/tuning5/zapaska1")) {
 				Zapaska (Wheels, id_wheel, "tuning5/zapaska1");

@@ -1077,10 +1077,9 @@ public class MainMenu : MonoBehaviour {
 			GameObject.Find("HeadlightOnButton").GetComponent<Button>().image.sprite = SettingsButtonOn[0];
 			GameObject.Find("HeadlightOffButton").GetComponent<Button>().image.sprite = SettingsButtonOn[0];
 			
-			bool a = action;
-			if(a == false) {
+			if(action == false) {
 				GameObject.Find("HeadlightOffButton").GetComponent<Button>().image.sprite = SettingsButtonOn[1];
-			} else if(a == true) {
+			} else if(action == true) {
 				GameObject.Find("HeadlightOnButton").GetComponent<Button>().image.sprite = SettingsButtonOn[1];
 			}
 		}
