@@ -1,4 +1,4 @@
-// Garage jobs 14-18 (issue 7): a compact Garage scene built here, driven through the game's own scripts.
+// Garage: a compact Garage scene built here, driven through the game's own scripts.
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -111,7 +111,6 @@ public class GarageTests
 	static bool On(GameObject g, string path) { return g.transform.Find(path).gameObject.activeSelf; }
 	static string NoMoney { get { return L("attention") + ": " + L("none_money"); } }
 
-	// 14
 	[Fact]
 	public void BrowseWrapsAroundAndBuysCarWithCoins()
 	{
@@ -156,7 +155,6 @@ public class GarageTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 15
 	[Fact]
 	public void BodyTuningPaysOnlyLevelsNotYetBoughtAndBackStepsOneLevel()
 	{
@@ -302,7 +300,6 @@ public class GarageTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 16
 	[Fact]
 	public void DonateUnpaidGrantsNothingPaidGrantsCarAndPart()
 	{
@@ -338,7 +335,6 @@ public class GarageTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 17
 	[Fact]
 	public void TrailersShowroomBothWaysThenTestDrive()
 	{
@@ -371,7 +367,6 @@ public class GarageTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 18
 	[Fact]
 	public void PaintColoursUnderscoreMaterialsAndPickStoresScreenPixel()
 	{

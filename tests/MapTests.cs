@@ -1,4 +1,4 @@
-// Map jobs 19-24 (issue 8): car spawn, car switch, cargo missions, timed missions, trailers, fuel.
+// Map: car spawn, car switch, cargo missions, timed missions, trailers, fuel.
 using System.Linq;
 using EVP;
 using UnityEngine;
@@ -27,7 +27,6 @@ public class MapTests
 		return p;
 	}
 
-	// 19
 	[Fact]
 	public void Spawn_TwoCars_WheelsTuningHeightPowerWinchFromCarsData()
 	{
@@ -105,7 +104,6 @@ public class MapTests
 		Assert.Equal(3, QualitySettings.masterTextureLimit);
 	}
 
-	// 20
 	[Fact]
 	public void ChangeCar_HandsEverythingToTheOtherCar()
 	{
@@ -138,7 +136,6 @@ public class MapTests
 		Assert.True(Child(a, "body/Others/Headlights/HaloLight").activeSelf); Assert.False(Child(b, "body/Others/Headlights/HaloLight").activeSelf);
 	}
 
-	// 21
 	[Fact]
 	public void Mission_StartAndEnd_PaysPrizeBySizeFactor()
 	{
@@ -205,7 +202,6 @@ public class MapTests
 		Assert.Equal(0, Save("count_missions"));
 	}
 
-	// 22
 	[Fact]
 	public void Timer_RocketCountsDown_AtZeroFailsAndExplodes()
 	{
@@ -232,7 +228,6 @@ public class MapTests
 		Assert.Equal(coins, Save("money"));
 	}
 
-	// 23
 	[Fact]
 	public void Trailer_JoinedToCar_PaysHalfMore_RemovedAtEnd()
 	{
@@ -257,7 +252,6 @@ public class MapTests
 		Assert.Null(F("Explosion(Clone)"));
 	}
 
-	// 24
 	[Fact]
 	public void Fuel_UseBySpeed_InvalidPremiumIgnored_EmptyReleasesThrottleOnce_Gauge()
 	{

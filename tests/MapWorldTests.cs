@@ -6,8 +6,8 @@ using UnityEngine.UI;
 using Xunit;
 using static Scenes;
 
-// Map jobs 25-31 (issue 8): winch, weather and ground, respawn, minimap, day and night, details, screenshot
-public class MapTests2
+// Map: winch, weather and ground, respawn, minimap, day and night, details, screenshot
+public class MapWorldTests
 {
 	static void Enter(Component zone, Collider c) { zone.gameObject.SendMessage("OnTriggerEnter", c); }
 	// a car as the zones see it: Name/body/Collider
@@ -17,7 +17,7 @@ public class MapTests2
 		return Add<BoxCollider>("Collider", Obj("body", car));
 	}
 
-	// 29. ls_daynight: light and sky tint move to the next period after timerday seconds, and wrap round
+	// ls_daynight: light and sky tint move to the next period after timerday seconds, and wrap round
 	[Fact]
 	public void DayNight_MovesToNextPeriod()
 	{
@@ -38,7 +38,7 @@ public class MapTests2
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 30. small world scripts: ls_shlagbaum, scr_boom, ls_giftanimate, Mosts, Smoke/Smokes
+	// small world scripts: ls_shlagbaum, scr_boom, ls_giftanimate, Mosts, Smoke/Smokes
 	[Fact]
 	public void Barrier_OpensForCarAndClosesAfterItsTime()
 	{
@@ -154,7 +154,7 @@ public class MapTests2
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 31. Screenshot: controls hidden, picture saved to the gallery, shown with a caption, controls back, input reset
+	// Screenshot: controls hidden, picture saved to the gallery, shown with a caption, controls back, input reset
 	[Fact]
 	public void Screenshot_SavedAndShownWithCaption()
 	{
@@ -239,7 +239,7 @@ public class MapTests2
 		return t.transform;
 	}
 
-	// 25. Winch: a tap on a tree in reach attaches the rope and pulls the car; too far: message; stretched: breaks
+	// Winch: a tap on a tree in reach attaches the rope and pulls the car; too far: message; stretched: breaks
 	[Fact]
 	public void Winch_TreeInReachPullsCar_FarTreeRefused_StretchedRopeBreaks()
 	{
@@ -298,7 +298,7 @@ public class MapTests2
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 26. Weather and ground: a rain zone turns the rain on and the default back; mud cuts, ice slips, both restored;
+	// Weather and ground: a rain zone turns the rain on and the default back; mud cuts, ice slips, both restored;
 	// a car change keeps the downfall; in auto weather a rain zone brings its rain too
 	static float[] Params(VehicleController v) { return new[] { v.maxSpeedForward, v.maxSpeedReverse, v.maxSteerAngle, v.maxDriveForce, v.maxDriveSlip, v.driveForceToMaxSlip }; }
 	[Fact]
@@ -375,7 +375,7 @@ public class MapTests2
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 27. Respawn: from the pause to the spawn point; in a mission (ResetSpawn zone) to the mission start; kinematic for 0.2 s
+	// Respawn: from the pause to the spawn point; in a mission (ResetSpawn zone) to the mission start; kinematic for 0.2 s
 	[Fact]
 	public void Respawn_ToSpawnPointOrMissionStart()
 	{
@@ -410,7 +410,7 @@ public class MapTests2
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 28. Minimap: in pause the icons follow the cars; cargo icons by each car's own tuning and the mission state
+	// Minimap: in pause the icons follow the cars; cargo icons by each car's own tuning and the mission state
 	[Fact]
 	public void Minimap_IconsFollowCars_CargoIconsByCarTuningAndMission()
 	{
@@ -452,7 +452,7 @@ public class MapTests2
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 30. Headlights and hands follow the current car and camera view; Bake; InfoCar beep, animation, cargo check
+	// Headlights and hands follow the current car and camera view; Bake; InfoCar beep, animation, cargo check
 	static void Hands(out HandsGroup hands)
 	{
 		var h = hands = MapScene.Obj<HandsGroup>("HandsGroup");

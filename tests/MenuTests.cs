@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 3, 5, 6, 7, 8, 9, 11: the main menu's buttons on the menu objects (example's builder plus what these methods look up).
+// The main menu's buttons on the menu objects (example's builder plus what these methods look up).
 public class MenuTests {
 	// the example's main menu plus the objects the buttons' methods find by name
 	public static GameObject Build() {
@@ -46,7 +46,7 @@ public class MenuTests {
 	static MainMenu Menu(Action extra = null) {
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		EngineHost.Reset();
-		MainMenu.map_id = 1; Settings.log = true; // the game's default: Job11 reads the log
+		MainMenu.map_id = 1; Settings.log = true; // the game's default: the rate prompt test reads the log
 		Scenes.Register();
 		EngineHost.RegisterScene("MainMenu", () => { Build(); if (extra != null) extra(); });
 		return Reload();
@@ -80,9 +80,9 @@ public class MenuTests {
 		return l;
 	}
 
-	// 3. Lang maps the system language once and keeps it; on a Ukrainian phone the menu's Localize texts are Ukrainian
+	// Lang maps the system language once and keeps it; on a Ukrainian phone the menu's Localize texts are Ukrainian
 	[Fact]
-	public void Job3_LanguageFromSystemOnceAndLocalizedTexts() {
+	public void LanguageFromSystemOnceAndLocalizedTexts() {
 		var cases = new[] { (SystemLanguage.Russian, 0, "Играть"), (SystemLanguage.English, 1, "Play"), (SystemLanguage.German, 1, "Play") };
 		foreach (var (sys, lang, play) in cases) {
 			EngineHost.Reset();
@@ -95,23 +95,23 @@ public class MenuTests {
 			Assert.Equal(lang, PlayerPrefs.GetInt("Lang"));
 			Assert.Equal(play, T("play"));
 		}
-		Text shop = null, play2 = null, nick = null;
+		Text shop = null, playGarage = null, nick = null;
 		Menu(() => {
 			PlayerPrefs.SetString("name", "Ivan");
 			Application.systemLanguage = SystemLanguage.Ukrainian;
 			shop = Loc("shop", true).GetComponent<Text>();
-			play2 = Loc("play", false, "garage", " (", ")").GetComponent<Text>();
+			playGarage = Loc("play", false, "garage", " (", ")").GetComponent<Text>();
 			nick = Loc("nick_realtime", true).GetComponent<Text>();
 		});
 		Assert.Equal(2, PlayerPrefs.GetInt("Lang"));
 		Assert.Equal("МАГАЗИН", shop.text);
-		Assert.Equal("Грати (Гараж)", play2.text);
+		Assert.Equal("Грати (Гараж)", playGarage.text);
 		Assert.Equal("IVAN", nick.text);
 	}
 
-	// 5. each page name shows its pages
+	// each page name shows its pages
 	[Fact]
-	public void Job5_PagesShowTheirPanels() {
+	public void PagesShowTheirPanels() {
 		MainMenu m = Menu();
 		var pages = new (string, int[])[] { ("main", new[] { 0, 4 }), ("settings", new[] { 2, 4 }), ("shop", new[] { 1 }), ("selectmap", new[] { 3, 4 }),
 			("selectmap_back", new[] { 3, 4 }), ("optionsmap", new[] { 4, 5 }), ("selectcar", new[] { 6 }), ("bonus", new[] { 4, 7 }),
@@ -128,7 +128,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job5_NetworkRefusedForOldVersionAndMapsNeedTwoCars() {
+	public void NetworkRefusedForOldVersionAndMapsNeedTwoCars() {
 		MainMenu m = Menu();
 		PlayerPrefs.SetString("versionName", "0.896");
 		PlayerPrefs.SetString("mp_ver", "0.933");
@@ -151,9 +151,9 @@ public class MenuTests {
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 6. settings buttons save into the Settings data and light their button
+	// settings buttons save into the Settings data and light their button
 	[Fact]
-	public void Job6_SettingsSavedAndLit() {
+	public void SettingsSavedAndLit() {
 		MainMenu m = Menu();
 		m.page("settings");
 		Assert.Equal(new[] { 0 }, On(m.SettingsSubMenu));
@@ -200,7 +200,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job6_LanguageAndDefinitionCycle() {
+	public void LanguageAndDefinitionCycle() {
 		MainMenu m = Menu();
 		m.page("settings");
 		Assert.Equal("English", m.SelectLanguageText.text);
@@ -223,9 +223,9 @@ public class MenuTests {
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 7. map preview, stars and arrows; options of the map
+	// map preview, stars and arrows; options of the map
 	[Fact]
-	public void Job7_MapPreviewAndOptions() {
+	public void MapPreviewAndOptions() {
 		MainMenu m = Menu();
 		m.page("selectmap");
 		int[] diff = { 0, 2, 3, 5 };
@@ -262,9 +262,9 @@ public class MenuTests {
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 7. cars for a game: list pages, Car1/Car2, no car twice, start (none, network -> connect, map)
+	// cars for a game: list pages, Car1/Car2, no car twice, start (none, network -> connect, map)
 	[Fact]
-	public void Job7_SelectCarsAndStart() {
+	public void SelectCarsAndStart() {
 		Menu();
 		Buy(0);
 		MainMenu m = Reload();
@@ -315,9 +315,9 @@ public class MenuTests {
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 8. nickname: 3..18 characters kept, others refused; toggle between saved and changed name
+	// nickname: 3..18 characters kept, others refused; toggle between saved and changed name
 	[Fact]
-	public void Job8_ChangeNick() {
+	public void ChangeNick() {
 		MainMenu m = Menu(() => PlayerPrefs.SetString("name", "Ivan"));
 		m.page("main");
 		Assert.Equal("Ivan", Txt("PanelNick/Text"));
@@ -362,9 +362,9 @@ public class MenuTests {
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 9. shop: one category and one sub page at a time, counted
+	// shop: one category and one sub page at a time, counted
 	[Fact]
-	public void Job9_ShopPages() {
+	public void ShopPages() {
 		MainMenu m = Menu();
 		Sprite on = m.SettingsSubMenuButton[0].GetComponent<Button>().image.sprite;
 		m.page("shop");
@@ -396,9 +396,9 @@ public class MenuTests {
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 11. third run: rate prompt; RATED -> save page and a cloud save started
+	// third run: rate prompt; RATED -> save page and a cloud save started
 	[Fact]
-	public void Job11_RatePromptSaves() {
+	public void RatePromptSaves() {
 		MainMenu m = Menu(() => PlayerPrefs.SetInt("count_run", 3));
 		AndroidDialog popup = AndroidDialog.open;
 		Assert.IsType<AndroidRateUsPopUp>(popup);
@@ -413,7 +413,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job11_RatePromptOncePerRunUntilDeclined() {
+	public void RatePromptOncePerRunUntilDeclined() {
 		Menu();
 		Action nextRun = () => { PlayerPrefs.DeleteKey("none_show_gamesave_time"); PlayerPrefs.SetInt("count_run", PlayerPrefs.GetInt("count_run") + 1); Reload(); };
 		nextRun();

@@ -1,4 +1,4 @@
-// Multiplayer jobs (issue 9) on the Photon stand-in: 32 lobby (MenuConnect), 33 in game (ConnectInGame, ControllerMP, RotateNick,
+// Multiplayer on the Photon stand-in: lobby (MenuConnect), in game (ConnectInGame, ControllerMP, RotateNick,
 // PlayerList, ChatRoom, DataSend, CheckVersion). The test stands in for the other players and their rooms (PhotonCloud).
 using System;
 using System.Collections.Generic;
@@ -29,7 +29,7 @@ public class MultiplayerTests
 		return seen;
 	}
 
-	// ---- 32. lobby: the main menu with the network page's objects; map_1 is a plain scene here
+	// ---- lobby: the main menu with the network page's objects; map_1 is a plain scene here
 	static MenuConnect Menu(string version = "1.5")
 	{
 		EngineHost.Reset();
@@ -157,7 +157,7 @@ public class MultiplayerTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// ---- 33. in game: map_1 (MapScene) with the multiplayer objects; room "Trail" holds Bob (premium) and Eve in "connect" mode
+	// ---- in game: map_1 (MapScene) with the multiplayer objects; room "Trail" holds Bob (premium) and Eve in "connect" mode
 	static Room room;
 	static PhotonPlayer bob, eve;
 

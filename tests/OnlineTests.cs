@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10, 12, 13 (and the start's stats ping): the scripts talk to the GameServers stand-in on loopback.
+// Sign-in, update check, cloud save (and the start's stats ping): the scripts talk to the GameServers stand-in on loopback.
 public class OnlineTests : IDisposable {
 	readonly GameServers server = new GameServers();
 	string dir;
@@ -71,7 +71,7 @@ public class OnlineTests : IDisposable {
 
 	static string SettingsName() { return new JSONObject(PlayerPrefs.GetString("Settings"))["settings"]["save"]["name"].ToString().Trim('"'); }
 
-	// 13. Sign-in at start: the account's name and id kept, the name into Settings, the stats ping sent, the menu loaded;
+	// Sign-in at start: the account's name and id kept, the name into Settings, the stats ping sent, the menu loaded;
 	// a name changed by hand stays; without Settings the name waits in "name"; a failed sign-in gives a guest name and the no-internet message
 	[Fact]
 	public void SignInKeepsAccountOrHandNameAndFailureGivesGuest() {
@@ -108,7 +108,7 @@ public class OnlineTests : IDisposable {
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// 10. Update check and news, from the game's start (its stats ping): news shown, a newer version -> red button and dialog, YES -> store
+	// Update check and news, from the game's start (its stats ping): news shown, a newer version -> red button and dialog, YES -> store
 	[Fact]
 	public void StartShowsNewsAndNewerVersionOpensStore() {
 		Data("0.95", 63, false, 62, false, 61, false);
@@ -154,7 +154,7 @@ public class OnlineTests : IDisposable {
 	static readonly string[] Kept = { "Cars", "Trailers", "Settings", "ls_whsbuy", "ls_bodybuy" };
 	static string[] KeptNow() { return Kept.Select(k => PlayerPrefs.GetString(k)).ToArray(); }
 
-	// 12. Cloud save: save signs in and posts, the date shown; the save page when signed in; load restores the progress and restarts the menu
+	// Cloud save: save signs in and posts, the date shown; the save page when signed in; load restores the progress and restarts the menu
 	[Fact]
 	public void CloudSaveAndLoadRestoreProgress() {
 		OpenMenu();

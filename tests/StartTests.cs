@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1, 2, 4: game start, loading screen, main menu first start (offline), through the scenes of example/Scenes.cs.
+// Game start, loading screen, main menu first start (offline), through the scenes of example/Scenes.cs.
 public class StartTests
 {
 	public StartTests()
