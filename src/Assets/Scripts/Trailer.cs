@@ -24,7 +24,7 @@ public class Trailer : MonoBehaviour {
 
 			photonView = GetComponent<PhotonView>();
 			for (int i = 0; i < GameObject.FindGameObjectsWithTag ("CarMP").Length; i++) {
-				GameObject car = (GameObject)GameObject.FindGameObjectsWithTag ("CarMP").GetValue (i);
+				GameObject car = GameObject.FindGameObjectsWithTag ("CarMP") [i];
 				if (photonView.networkView.ownerId == car.GetComponent<PhotonView> ().networkView.ownerId) {
 					ConnectTrailer (car.name);
 					gameObject.transform.Find("body/missions-objects").GetComponent<MissionCar>().type_gryz = car.transform.Find("body/missions-objects").GetComponent<MissionCar>().type_gryz;
